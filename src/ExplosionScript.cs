@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ExplosionScript : FieldObject
+{
+	public bool plantedByPlayer;
+	public GameObject explosionPrefab;
+	public bool playSound = true;
+
+	public virtual void Awake()
+	{
+	}
+
+	public virtual void Update()
+	{
+		if (controller == null)
+			GetAccessController();
+
+		Animator animator = gameObject.GetComponent<Animator>();
+		int end1 = Animator.StringToHash("Base Layer.endOfExplosion");
+		int end2 = animator.GetCurrentAnimatorStateInfo(0).nameHash;
+
+		// The bomb removes itself when its animation reaches endOfExplosion. OnDestroy then
+		// performs the blast.
+		if (end2 == end1)
+			Destroy(gameObject);
+	}
+
+	public virtual void DoExplosion()
+	{
+		Camera.main.gameObject.GetComponent<Animator>().SetTrigger("explosion");
+		Vector3 explosionPosition = transform.position;
+		// The effect is placed 5 units lower in z than the bomb.
+		explosionPosition.z -= 5;
+
+		Instantiate(explosionPrefab, explosionPosition, Quaternion.identity);
+
+		// playSound only silences the blast. The wall, enemy and player sounds still play.
+		if (playSound == true)
+			controller.soundManager.PlaySound("explosion");
+	}
+
+	public override void OnDestroy()
+	{
+		grid.refreshField = true;
+		// Hits are gathered before the blast effect is spawned at the same cell.
+		RaycastHit[] cells = PermanentData.CheckPosition(new Vector2(transform.position.x, transform.position.y));
+
+		DoExplosion();
+
+		if (cells.Length > 0)
+		{
+			int i = 0;
+			while (i < cells.Length)
+			{
+				string go = cells[i].transform.gameObject.tag;
+				if (go == "wall")
+				{
+					print("Explode a wall");
+					controller.soundManager.PlaySound("wall_destroy");
+					// Achievements count only bombs the player planted. A destroyed player piece
+					// counts none.
+					if (plantedByPlayer == true)
+						Achievements.TotalWallsExploded();
+					Destroy(cells[i].transform.gameObject);
+				}
+				else if (go == "enemy")
+				{
+					print("Explode an enemy");
+					controller.soundManager.PlaySound("enemy_destroy");
+					if (plantedByPlayer == true)
+						Achievements.TotalEnemyesExploded();
+					Destroy(cells[i].transform.gameObject);
+				}
+				else if (go == "ball")
+				{
+					print("Explode a ball");
+					controller.soundManager.PlaySound("player_destroy");
+					Destroy(cells[i].transform.gameObject);
+				}
+
+				i = i + 1;
+			}
+		}
+	}
+}
