@@ -1287,6 +1287,11 @@ public class ControllerScript : MonoBehaviour
 	}
 	
 	
+	public void ShowMessage(string message)
+	{
+		print(message);
+	}
+	
 	public string LoadMessage(string messID)
 	{
 		return gameData.GetMessage(messID);

@@ -34,7 +34,7 @@ public class CursorObject: FieldObject{
 		currentSolutionTimer=solutionDelay;
 	}
 
-	public override void Awake(){
+	public virtual void Awake(){
 		animatorObject=GameObject.FindGameObjectWithTag("cursor animation");
 		animator=animatorObject.GetComponent(typeof(Animator)) as Animator;
 		int z=-4;
@@ -51,7 +51,7 @@ public class CursorObject: FieldObject{
 	/// this click still holds. Cost is ballCreationCost plus the modifier, e.g. 2 on "gaya" (-1)
 	/// gives 1, on "rough" (+1) gives 3.
 	/// </summary>
-	public override void LateUpdate(){
+	public virtual void LateUpdate(){
 		if(loseEnergy==true){
 			loseEnergy=false;
 			controller.LoseEnergy(controller.ballCreationCost+currentEnergyModifier);
@@ -59,7 +59,7 @@ public class CursorObject: FieldObject{
 		if(doMark)doMark=false;
 	}
 
-	public override void Update () {
+	public virtual void Update () {
 
 		Vector3 pos=transform.position;
 		pos.x=pos.x-controller.grid.leftOffset;
@@ -134,7 +134,7 @@ public class CursorObject: FieldObject{
 	/// piece shows whether a piece or bomb can go there. A tag not listed leaves the type as it
 	/// was.
 	/// </summary>
-	public override void SetCursor(){
+	public virtual void SetCursor(){
 		if(controller.zooming==true)type=CursorType.Zoom;
 		else if(controller.draging==true)type=CursorType.Drag;
 		else if(controller.gamePaused==false){
@@ -176,7 +176,7 @@ public class CursorObject: FieldObject{
 	/// Menu scenes never replay. Once all turns are used the replay ends and the turn index is
 	/// reset for the next one.
 	/// </summary>
-	public override void DoSolutionTurn(){
+	public virtual void DoSolutionTurn(){
 
 		if(Application.loadedLevelName!="MainMenu"&&Application.loadedLevelName!="GameCompleted"){
 		if(currentSolutionTurn<currentSolution.Length){
@@ -201,12 +201,12 @@ public class CursorObject: FieldObject{
 		}
 
 
-	public override void PlaySolution(){
+	public virtual void PlaySolution(){
 		currentSolution=controller.levelsData.GetLevelSolution();
 		controller.playingSolution=true;
 	}
 
-	public override GameObject SearchInArray(RaycastHit[] hits,string tag){
+	public virtual GameObject SearchInArray(RaycastHit[] hits,string tag){
 		for(int i=0;i<hits.Length;i++){
 			if(hits[i].transform.gameObject.tag==tag){
 				return hits[i].transform.gameObject;
@@ -215,7 +215,7 @@ public class CursorObject: FieldObject{
 		return null;
 		}
 
-	public override void GotClick (){
+	public virtual void GotClick (){
 
 		if(controller.loading==false){
 
@@ -311,7 +311,7 @@ public class CursorObject: FieldObject{
 		}
 	}
 
-	public override GameObject GameObjectsOfKind(RaycastHit[] hits,string[] kinds){
+	public virtual GameObject GameObjectsOfKind(RaycastHit[] hits,string[] kinds){
 		print("Start GameObjectsOfKind - got hits: "+hits.Length);
 		GameObject[] clickObjects=new GameObject[hits.Length];
 		int kindsCount=0;
@@ -335,11 +335,11 @@ public class CursorObject: FieldObject{
 	public override void Kill(){}
 
 
-	public override void DoAnotherEnemyTurn(){
+	public virtual void DoAnotherEnemyTurn(){
 		needOneMoreEnemyTurn=true;
 	}
 
-	public override IEnumerator EnemyTurn(){
+	public virtual IEnumerator EnemyTurn(){
 		yield return new WaitForSeconds(enemy_turn_delay);
 		if(controller.enemy==true)
 		{
@@ -379,7 +379,7 @@ public class CursorObject: FieldObject{
 		}
 	}
 
-	public override void CreateEnemyBall(Vector2 position){
+	public virtual void CreateEnemyBall(Vector2 position){
 		PlaySound("enemy_mushroom_place",true);
 		GameObject newBall=Instantiate(controller.enemyPrefab,position,Quaternion.identity) as GameObject;
 		newBall.transform.parent=gameObject.transform.parent;
@@ -390,7 +390,7 @@ public class CursorObject: FieldObject{
 	/// Every placement checks for level completion and refreshes the field. doMark lasts one frame,
 	/// since LateUpdate clears it.
 	/// </summary>
-	public override void PlantBombOrCreateBall(){
+	public virtual void PlantBombOrCreateBall(){
 		if(controller.gotBomb==true)PlantBomb();
 		else CreateBall();
 		controller.CallCheckLevelCompleted();
@@ -398,7 +398,7 @@ public class CursorObject: FieldObject{
 		grid.FieldChanged();
 	}
 
-	public override void PlantBomb(){
+	public virtual void PlantBomb(){
 		PlaySound("plant_bomb");
 		if(controller.gotBomb==true){
 			// The position is recorded so a replay plants the bomb again here.
@@ -420,7 +420,7 @@ public class CursorObject: FieldObject{
 	/// <summary>
 	/// Follows the pointer in x and y, keeps z, then snaps to the grid.
 	/// </summary>
-	public override void Cursorize(){
+	public virtual void Cursorize(){
 		Ray cursorRay=Camera.main.ScreenPointToRay(Input.mousePosition);
 		float x=cursorRay.origin.x;
 		Vector3 pos=transform.position;
@@ -434,13 +434,13 @@ public class CursorObject: FieldObject{
 		GridAlign();
 	}
 
-	public override void CollectBomb(GameObject bomb){
+	public virtual void CollectBomb(GameObject bomb){
 		PlaySound("get_bomb");
 		controller.gotBomb=true;
 		Destroy(bomb);
 	}
 
-	public override void CollectErg(GameObject erg){
+	public virtual void CollectErg(GameObject erg){
 		ErgScript myErgScript=(erg.GetComponent(typeof(ErgScript)) as ErgScript);
 		Achievements.ErgsStreak(true);
 		Achievements.TotalDropsCollected();
@@ -458,7 +458,7 @@ public class CursorObject: FieldObject{
 		controller.ergsCollectedOnLevel++;
 	}
 
-	public override void CollectScoreBonus(GameObject bonus){
+	public virtual void CollectScoreBonus(GameObject bonus){
 		PlaySound("get_score_bonus");
 		ScoreBonusScript mySBScript=(bonus.GetComponent(typeof(ScoreBonusScript)) as ScoreBonusScript);
 		Achievements.GetScoreBonus(mySBScript.bonusValue);
@@ -469,7 +469,7 @@ public class CursorObject: FieldObject{
 		Destroy(bonus);
 	}
 
-	public override void SparklesAndScore(Vector3 pos,int score){
+	public virtual void SparklesAndScore(Vector3 pos,int score){
 		GameObject scoreMessage=Instantiate(controller.scoreMessagePrefab,pos,Quaternion.identity)as GameObject;
 		(scoreMessage.GetComponent(typeof(ScoreMessageScript))as ScoreMessageScript).scoreValue=score;
 		GameObject effect=Instantiate(controller.ergSparklesPrefab,pos,Quaternion.identity)as GameObject;
@@ -477,7 +477,7 @@ public class CursorObject: FieldObject{
 		controller.score=controller.score+score;
 	}
 
-	public override void CreateBall(){
+	public virtual void CreateBall(){
 		if(ballCreated==false){
 		SolutionWriter.AddAction(transform.position);
 			loseEnergy=true;
@@ -490,7 +490,7 @@ public class CursorObject: FieldObject{
 		if(placeOnAcid==true){
 			PlaySound("place_on_acid");
 			placeOnAcid=false;
-			(newBall.GetComponent(typeof(MushroomScript)) as MushroomScript).onAcid=true;
+			(newBall.GetComponent(typeof(BallScript)) as BallScript).onAcid=true;
 			}
 		gameObject.SendMessageUpwards("CallForAllFieldObjects","TurnOnAcid");
 		if(controller.enemy==true)StartCoroutine(EnemyTurn());
@@ -499,7 +499,7 @@ public class CursorObject: FieldObject{
 		}
 	}
 
-	public override void DrawGUICursor(){
+	public virtual void DrawGUICursor(){
 		if(controller.gotBomb==true){
 			// Holding a bomb turns the allowed and refused piece cursors into their bomb forms.
 			if(type==CursorType.NoMushroom)type=CursorType.NoBomb;
@@ -532,7 +532,7 @@ public class CursorObject: FieldObject{
 		
 		GridAlign();
 		}
-	public override void OnGUI(){
+	public virtual void OnGUI(){
 		DrawGUICursor();
 		}
 }

@@ -7,7 +7,7 @@ public class DecorScript: FieldObject{
 
 	public bool spriteSelected=false;
 
-	public override void Awake(){
+	public virtual void Awake(){
 		// Reset on start so each run picks a fresh look.
 		spriteSelected=false;
 
@@ -15,7 +15,7 @@ public class DecorScript: FieldObject{
 		SelectSprite();
 	}
 
-	public override void Update () {
+	public virtual void Update () {
 	
 	}
 	
@@ -35,7 +35,7 @@ public class DecorScript: FieldObject{
 	/// <summary>
 	/// Chosen once. The flag stops repeated OnDrawGizmos calls from choosing again.
 	/// </summary>
-	public override void SelectSprite(){
+	public virtual void SelectSprite(){
 		if(spriteSelected==false){
 			
 			spriteSelected=true;

@@ -120,7 +120,7 @@ public class EnemyBall : BallScript
 		}
 	}
 
-	public override void FunCommander()
+	public virtual void FunCommander()
 	{
 		// These two only act on commanders. They flip sad, which Commander reads to choose between
 		// the happy and sad sprites.
@@ -146,7 +146,7 @@ public class EnemyBall : BallScript
 		}
 	}
 
-	public override void SadCommander()
+	public virtual void SadCommander()
 	{
 		if (commander == true)
 		{

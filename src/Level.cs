@@ -19,7 +19,6 @@ public class Level
 		[XmlAttribute ("type")]
 		public int _type;
 		[XmlAttribute ("solution")]
-		[XmlArray("solution_for_this_level")]
 		public int[] _solution;
 		[XmlAttribute ("name")]
 		public string _levelName;

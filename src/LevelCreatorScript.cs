@@ -35,11 +35,11 @@ public class LevelCreatorScript : FieldObject
     private bool playerCreated = false;
     private bool ergsCreated = false;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		bool condition = true;
 		
@@ -54,7 +54,7 @@ public class LevelCreatorScript : FieldObject
 		}
 	}
 
-	public override void Generate()
+	public virtual void Generate()
 	{
 		
 		// Placement reads occupancy through raycasts, so this runs before anything new is placed.
@@ -97,7 +97,7 @@ public class LevelCreatorScript : FieldObject
 	/// Codes must match those SaveLevel writes: 0 empty, 1 player, 2 wall, 3 enemy, 4 erg, 5 double
 	/// erg, 11 bonus.
 	/// </summary>
-	public override void LoadLevel(SavedLevel savedLevel)
+	public virtual void LoadLevel(SavedLevel savedLevel)
 	{
 		grid.KillContent();
 		for(int i = 0; i < savedLevel.fieldData.Length; i++)
@@ -121,7 +121,7 @@ public class LevelCreatorScript : FieldObject
 		controller.fader = false;
 	}
 	
-	public override SavedLevel SaveLevel()
+	public virtual SavedLevel SaveLevel()
 	{
 		int k = 0;
 		levelData = new int[grid.squareCountHorizontal*grid.squareCountVertical];
@@ -187,12 +187,12 @@ public class LevelCreatorScript : FieldObject
 		return new SavedLevel(levelData);
 	}
 
-	public override void CreateBonus()
+	public virtual void CreateBonus()
 	{
 		SetPlayer("bonus");
 	}
 	
-	public override void SetPlayer(string type)
+	public virtual void SetPlayer(string type)
 	{
 		// Only squares strictly inside the middle half are used; for a 20-wide grid, 20/4 = 5, so
 		// x runs 6..14.
@@ -221,7 +221,7 @@ public class LevelCreatorScript : FieldObject
 		CreateAtNumber(playroundIndexes[randomPlayRoundIndex],type);
 	}
 
-    public override void CreateErgs()
+    public virtual void CreateErgs()
     {
 		bool condition = true;
 		
@@ -304,7 +304,7 @@ public class LevelCreatorScript : FieldObject
     /// Breadth-first fill of walking distances from every square holding 0, around squares marked
     /// -10.
     /// </summary>
-    public override void SetDistances()
+    public virtual void SetDistances()
     {
 		for(int i = 0; i < distancesMap.Length; i ++)
 		{
@@ -332,19 +332,19 @@ public class LevelCreatorScript : FieldObject
 		}
     }
 
-    public override void MarkDistanceSingleSquare(int number,int dist)
+    public virtual void MarkDistanceSingleSquare(int number,int dist)
     {
 		// Only unreached, empty squares are marked, so the first and smallest distance sticks.
 		if(number != -666 && distancesMap[number] == -1 && CheckNumber(number) == false) distancesMap[number] = dist;
     }
 
-    public override bool GetChance(int chance)
+    public virtual bool GetChance(int chance)
     {
 		// Integer Range(0,100) yields 0..99, so a chance of 15 is true for 15 of the 100 values.
 		return (UnityEngine.Random.Range(0,100) >= chance)?false:true;
     }
 
-    public override void CreateMaze()
+    public virtual void CreateMaze()
     {
 		bool condition = true;
 		int fieldSquareCount = grid.squareCountHorizontal*grid.squareCountVertical;
@@ -475,7 +475,7 @@ public class LevelCreatorScript : FieldObject
         }
     }
 
-    public override bool CheckNumber(int number)
+    public virtual bool CheckNumber(int number)
     {
 		RaycastHit[] hits = PermanentData.CheckPosition(Pathfinder.NumberToPixel(number));
 		// Any hit counts, whatever the object, so pickups and players block as walls do.
@@ -487,7 +487,7 @@ public class LevelCreatorScript : FieldObject
 	/// Samples 13 squares: the centre, its four neighbours, the four squares two steps straight out
 	/// and the four corners two steps out diagonally.
 	/// </summary>
-	public override bool CheckPlace3x3(int number)
+	public virtual bool CheckPlace3x3(int number)
     {
 		bool outVar = false;
 		int current = number;
@@ -511,7 +511,7 @@ public class LevelCreatorScript : FieldObject
         return outVar;
     }
 
-    public override void MakeBorders()
+    public virtual void MakeBorders()
     {
 		int n = grid.squareCountHorizontal*grid.squareCountVertical;
 		
@@ -535,7 +535,7 @@ public class LevelCreatorScript : FieldObject
     /// <summary>
     /// Every shape stays within one step of position.
     /// </summary>
-    public override void MakeCross(int position)
+    public virtual void MakeCross(int position)
     {
 		CreateWallAtNumber(position);
 		CreateWallAtNumber(Pathfinder.SquareUp(position));
@@ -544,7 +544,7 @@ public class LevelCreatorScript : FieldObject
 		CreateWallAtNumber(Pathfinder.SquareRight(position));
     }
 
-    public override void MakeBlock(int position)
+    public virtual void MakeBlock(int position)
     {
 		CreateWallAtNumber(position);
 		CreateWallAtNumber(Pathfinder.SquareUp(position));
@@ -552,7 +552,7 @@ public class LevelCreatorScript : FieldObject
 		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareLeft(position)));
     }
 
-    public override void MakeZ(int position)
+    public virtual void MakeZ(int position)
     {
 
 		CreateWallAtNumber(position);
@@ -567,7 +567,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeN(int position)
+    public virtual void MakeN(int position)
     {
 		
 		CreateWallAtNumber(position);
@@ -582,7 +582,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeU(int position)
+    public virtual void MakeU(int position)
     {
 		
 		CreateWallAtNumber(Pathfinder.SquareLeft(position));
@@ -597,40 +597,10 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeUFliped(int position)
+    public virtual void MakeUFliped(int position)
     {
 		
 		CreateWallAtNumber(Pathfinder.SquareLeft(position));
-		CreateWallAtNumber(Pathfinder.SquareRight(position));
-		CreateWallAtNumber(Pathfinder.SquareUp(position));
-
-		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareLeft(position)));
-		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareRight(position)));
-		
-		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareLeft(position)));
-		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareRight(position)));
-		
-    }
-
-    public override void MakeC(int position)
-    {
-
-		CreateWallAtNumber(Pathfinder.SquareUp(position));
-		CreateWallAtNumber(Pathfinder.SquareLeft(position));
-		CreateWallAtNumber(Pathfinder.SquareDown(position));
-
-		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareLeft(position)));
-		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareRight(position)));
-		
-		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareLeft(position)));
-		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareRight(position)));
-		
-    }
-
-    public override void MakeCFliped(int position)
-    {
-
-		CreateWallAtNumber(Pathfinder.SquareDown(position));
 		CreateWallAtNumber(Pathfinder.SquareRight(position));
 		CreateWallAtNumber(Pathfinder.SquareUp(position));
 
@@ -642,7 +612,37 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeL(int position)
+    public virtual void MakeC(int position)
+    {
+
+		CreateWallAtNumber(Pathfinder.SquareUp(position));
+		CreateWallAtNumber(Pathfinder.SquareLeft(position));
+		CreateWallAtNumber(Pathfinder.SquareDown(position));
+
+		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareLeft(position)));
+		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareRight(position)));
+		
+		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareLeft(position)));
+		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareRight(position)));
+		
+    }
+
+    public virtual void MakeCFliped(int position)
+    {
+
+		CreateWallAtNumber(Pathfinder.SquareDown(position));
+		CreateWallAtNumber(Pathfinder.SquareRight(position));
+		CreateWallAtNumber(Pathfinder.SquareUp(position));
+
+		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareLeft(position)));
+		CreateWallAtNumber(Pathfinder.SquareUp(Pathfinder.SquareRight(position)));
+		
+		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareLeft(position)));
+		CreateWallAtNumber(Pathfinder.SquareDown(Pathfinder.SquareRight(position)));
+		
+    }
+
+    public virtual void MakeL(int position)
     {
 
 		CreateWallAtNumber(Pathfinder.SquareLeft(position));
@@ -655,7 +655,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeJ(int position)
+    public virtual void MakeJ(int position)
     {
 
 		CreateWallAtNumber(Pathfinder.SquareRight(position));
@@ -668,7 +668,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeLFliped(int position)
+    public virtual void MakeLFliped(int position)
     {
 
 		CreateWallAtNumber(Pathfinder.SquareLeft(position));
@@ -681,7 +681,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeJFliped(int position)
+    public virtual void MakeJFliped(int position)
     {
 
 		CreateWallAtNumber(Pathfinder.SquareRight(position));
@@ -694,7 +694,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeT(int position)
+    public virtual void MakeT(int position)
     {
 
 		CreateWallAtNumber(position);
@@ -708,7 +708,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeTFliped(int position)
+    public virtual void MakeTFliped(int position)
     {
 		
 		CreateWallAtNumber(position);
@@ -720,7 +720,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeTLeft(int position)
+    public virtual void MakeTLeft(int position)
     {
 		
 		CreateWallAtNumber(position);
@@ -732,7 +732,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeTRight(int position)
+    public virtual void MakeTRight(int position)
     {
 		
 		CreateWallAtNumber(position);
@@ -744,7 +744,7 @@ public class LevelCreatorScript : FieldObject
 		
     }
 
-    public override void MakeI(int position)
+    public virtual void MakeI(int position)
     {
 		
 		CreateWallAtNumber(position);
@@ -753,7 +753,7 @@ public class LevelCreatorScript : FieldObject
 
     }
 
-    public override void MakeLine(int position)
+    public virtual void MakeLine(int position)
     {
 		
 		CreateWallAtNumber(position);
@@ -762,12 +762,12 @@ public class LevelCreatorScript : FieldObject
 
     }
 
-    public override void CreateWallAtNumber(int position)
+    public virtual void CreateWallAtNumber(int position)
     {
 		CreateAtNumber(position,"wall");
     }
 
-	public override void CreateAtNumber(int position,string type)
+	public virtual void CreateAtNumber(int position,string type)
 	{
 		GameObject createdObject = null;
 		
@@ -806,7 +806,7 @@ public class LevelCreatorScript : FieldObject
 		createdObject.transform.parent = fieldObject.transform;
 	}
 
-    public override void ShowWeights()
+    public virtual void ShowWeights()
     {
         // Copies the current distance map to the controller's allSquares.
         GameObject GameController = GameObject.Find("GameController");

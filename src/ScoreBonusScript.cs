@@ -6,7 +6,7 @@ public class ScoreBonusScript : FieldObject {
 	
 	public int bonusValue = 1000;
 	
-	public override void Awake () {
+	public virtual void Awake () {
 		GetAccessGrid();
 		GridAlign();
 		collectable = true;
@@ -15,7 +15,7 @@ public class ScoreBonusScript : FieldObject {
 	/// <summary>
 	/// GridAlign runs every frame as well as on wake.
 	/// </summary>
-	public override void Update () {
+	public virtual void Update () {
 		GridAlign();
 	}
 }

@@ -5,20 +5,20 @@ public class WallScript : FieldObject {
 	public bool spriteSelected = false;//если не поставить - при создании префаба каждый раз будет обновлятся текстура
 	
 	//EditObject
-	public override void Awake () {
+	public virtual void Awake () {
 		SelectSprite ();
 	}
 
 	//EditObject
-	public override void Update () {
+	public virtual void Update () {
 	}
 	
 	//EditObject
-	public override void OnMouseDown () {
+	public virtual void OnMouseDown () {
 	}
 
 	//EditObject
-	public override void SelectSprite() {
+	public virtual void SelectSprite() {
 		// OnDrawGizmos runs repeatedly in the editor; the flag keeps the first random sprite
 		// instead of re-rolling it.
 		if (!spriteSelected) {

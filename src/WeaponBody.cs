@@ -7,7 +7,7 @@ public class WeaponBody : MonoBehaviour {
 
 	public Grid grid;
 	public ControllerScript controller;
-	public MushroomScript owner;
+	public BallScript owner;
 
 	/// <summary>
 	/// Inspector-serialized values replace this default after construction.
@@ -19,12 +19,12 @@ public class WeaponBody : MonoBehaviour {
 	public virtual void Start () {
 		parentSpriteRenderer = this.transform.parent.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 		spriteRenderer = this.gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-		// Expects the Grid on the grandparent and the SpriteRenderer and MushroomScript on the
+		// Expects the Grid on the grandparent and the SpriteRenderer and BallScript on the
 		// parent.
 		grid = this.transform.parent.parent.gameObject.GetComponent(typeof(Grid)) as Grid;
 		controller = GameObject.FindWithTag("GameController").GetComponent (typeof(ControllerScript)) as ControllerScript;
 		spriteRenderer.sprite = controller.goodWeaponsPicture[(int)Mathf.Floor (Random.Range (0, controller.goodWeaponsPicture.Length))];
-		owner = this.transform.parent.gameObject.GetComponent (typeof(MushroomScript)) as MushroomScript;
+		owner = this.transform.parent.gameObject.GetComponent (typeof(BallScript)) as BallScript;
 
 	}
 	

@@ -20,7 +20,7 @@ public class WeaponScript : BallScript {
 	}
 	
 	//InteractObject
-	public override void InitFloat () {
+	public virtual void InitFloat () {
 		// Drift range is a twentieth of the square size, scaled by 0.8 to 1.2 per axis.
 		floatXDistance = grid.squareSize / 20 * Random.Range (0.8f, 1.2f);
 		floatYDistance = grid.squareSize / 20 * Random.Range (0.8f, 1.2f);
@@ -81,7 +81,7 @@ public class WeaponScript : BallScript {
 	}
 	
 	//InteractObject
-	public override void Move() {
+	public virtual void Move() {
 		this.transform.position = new Vector3 (
 			this.transform.position.x + NewPosition (xPositiveMove),
 			this.transform.position.y,

@@ -1149,7 +1149,6 @@ public class WindowsDrawer : MonoBehaviour
 	{
 		
 		
-        windowText = string.Empty;
 
 		if (windowAlreadyShowed)
 		{
