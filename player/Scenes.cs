@@ -11,7 +11,7 @@ public static class Scenes
 	{
 		{ "scene_1_1", new[] { "....e.", ".a3et.", ".B12$r", ".g...." } },
 		{ "scene_1_2", new[] { "........", ".ee.....", ".B...dE.", ".$......", "........" } },
-		{ "scene_1_3", new[] { "######", "#Bo#e#", "#$e..#", "######" } },
+		{ "scene_1_3", new[] { "######", "#Bo#e#", "#$d..#", "######" } },
 		{ "scene_2_1", new[] { "......", ".aaa..", ".B..e.", ".G...." } },
 		{ "scene_2_2", new[] { "########", "#....###", "#B..e#E#", "#....###", "########" } },
 	};
@@ -260,7 +260,8 @@ public static class Scenes
 				string name = PrefabOf(mark);
 				var piece = (GameObject)UnityEngine.Object.Instantiate(prefabs[name], at, Quaternion.identity);
 				piece.name = name;
-				Host.AddChild(field, piece);
+				piece.transform.localScale = new Vector3(grid.squareSize, grid.squareSize, grid.squareSize);
+				piece.transform.parent = field.transform;
 			}
 		if (tutorialSteps.ContainsKey('1') && tutorialSteps.ContainsKey('2')) tutorialSteps['1'].nextTutorial = tutorialSteps['2'].gameObject;
 		if (trigger != null && tutorialSteps.ContainsKey('3')) trigger.nextTutorial = tutorialSteps['3'].gameObject;

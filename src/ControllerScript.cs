@@ -343,10 +343,9 @@ public class ControllerScript : MonoBehaviour
 		solutionSaved = false;
 		ResetLevelParameters();
 		
-		SolutionWriter.Init();
-		
-		if (Application.loadedLevelName!="main_menu")
+		if (Application.loadedLevelName!="MainMenu"&&Application.loadedLevelName!="GameCompleted")
 		{
+			SolutionWriter.Init();
 			if (soundManager!=null)	soundManager.PlayLevelMusic();
 			else soundManager = (SoundManager)gameObject.GetComponent(typeof(SoundManager));
 			if (grid==null) GetAccessGrid();
@@ -575,8 +574,8 @@ public class ControllerScript : MonoBehaviour
 		
 		int[] solu = levelsData.GetLevelSolution();
 		// Records a solution only when the level has none stored, none was saved since the last
-		// reset, and the scene is neither main_menu nor random_level.
-		if (solu.Length==0&&!solutionSaved&&Application.loadedLevelName!="main_menu"&&Application.loadedLevelName!="random_level")
+		// reset, and the scene is neither MainMenu nor RandomLevel.
+		if (solu.Length==0&&!solutionSaved&&Application.loadedLevelName!="MainMenu"&&Application.loadedLevelName!="RandomLevel")
 		{
 			print("Add new solution");
 			solutionSaved=true;

@@ -195,6 +195,8 @@ public class CursorObject: FieldObject{
 			controller.gamePaused=false;
 			currentSolutionTurn=0;
 			currentSolutionTimer=0;
+			// The turns ran while paused, so the end of the level is checked once they are over.
+			controller.CallCheckLevelCompleted();
 		}
 		grid.FieldChanged();
 		}

@@ -1202,7 +1202,7 @@ public class WindowsDrawer : MonoBehaviour
 			}
 			
 			// solution button for not random levels
-			if (Application.loadedLevelName != "random_level")
+			if (Application.loadedLevelName != "RandomLevel")
 			{
 				if (GUI.Button(GetButtonRect(3-restartButtonMultipler,3,2,1), new GUIContent(solutionIcon, controller.LoadMessage("play_solution")), controller.dropsButton))
 				{

@@ -18,14 +18,16 @@ public sealed class Game : IDisposable
 	public readonly List<string> output = new List<string>();
 	readonly Player player;
 
+	/// <summary>The game's static state as it is before any game runs.</summary>
+	static readonly Dictionary<FieldInfo, object> initial = typeof(ControllerScript).Assembly.GetTypes()
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly && !f.DeclaringType.ContainsGenericParameters)
+		.ToDictionary(f => f, f => f.GetValue(null));
+
 	public Game(int seed = 1, bool statistics = false, Action<string> setup = null)
 	{
-		foreach (Type type in typeof(ControllerScript).Assembly.GetTypes())
-		{
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
+		foreach (var field in initial)
+			field.Key.SetValue(null, field.Value is System.Collections.IList ? Activator.CreateInstance(field.Value.GetType()) : field.Value);
 		Directory.CreateDirectory(Path.Combine(dir, "Data"));
 		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data")))
 			File.Copy(file, Path.Combine(dir, "Data", Path.GetFileName(file)));
@@ -43,6 +45,21 @@ public sealed class Game : IDisposable
 		int from = output.Count;
 		foreach (string command in commands) player.Run(command);
 		return string.Join("\n", output.Skip(from));
+	}
+
+	/// <summary>Opens every level and block of the shipped world before the start.</summary>
+	public static void Unlocked(string dir)
+	{
+		string world = Path.Combine(dir, "Data", "world.svg");
+		File.WriteAllText(world, File.ReadAllText(world).Replace("locked=\"true\"", "locked=\"false\""));
+	}
+
+	/// <summary>The mark `look` prints for field cell n.</summary>
+	public char Cell(int n)
+	{
+		string[] rows = Player.Look().Split('\n').Skip(1).TakeWhile(l => l.Length > 5 && char.IsDigit(l[3])).ToArray();
+		int width = rows[0].Length - 5;
+		return rows[rows.Length - 1 - n / width][5 + n % width];
 	}
 
 	public ControllerScript Controller { get { return GameObject.FindWithTag("GameController").GetComponent<ControllerScript>(); } }
