@@ -2,6 +2,7 @@
 // code, with blank named placeholders for art, sounds and fonts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -69,7 +70,7 @@ public static class Scenes
 		MakePrefabs();
 		Host.AddScene("MainMenu", MainMenu);
 		foreach (var level in Levels) Host.AddScene(level.Key, () => Level(level.Value, level.Key == "scene_1_1", null));
-		Host.AddScene("RandomLevel", () => Level(new[] { "..........", "..........", "..........", "..........", "..........", "..........", "..........", ".........." }, false, "RandomLevelGenerator"));
+		Host.AddScene("RandomLevel", () => Level(Enumerable.Repeat(new string('.', 16), 12).ToArray(), false, "RandomLevelGenerator"));
 		Host.AddScene("GameCompleted", () =>
 		{
 			var screen = new GameObject("GameCompletedScreen").AddComponent<ScreenScript>();

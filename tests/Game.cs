@@ -54,12 +54,17 @@ public sealed class Game : IDisposable
 		File.WriteAllText(world, File.ReadAllText(world).Replace("locked=\"true\"", "locked=\"false\""));
 	}
 
+	/// <summary>The field as `look` prints it, top row first, without the cell numbers.</summary>
+	public string[] Field()
+	{
+		return Player.Look().Split('\n').Skip(1).TakeWhile(l => l.Length > 5 && char.IsDigit(l[3])).Select(l => l.Substring(5)).ToArray();
+	}
+
 	/// <summary>The mark `look` prints for field cell n.</summary>
 	public char Cell(int n)
 	{
-		string[] rows = Player.Look().Split('\n').Skip(1).TakeWhile(l => l.Length > 5 && char.IsDigit(l[3])).ToArray();
-		int width = rows[0].Length - 5;
-		return rows[rows.Length - 1 - n / width][5 + n % width];
+		string[] rows = Field();
+		return rows[rows.Length - 1 - n / rows[0].Length][n % rows[0].Length];
 	}
 
 	public ControllerScript Controller { get { return GameObject.FindWithTag("GameController").GetComponent<ControllerScript>(); } }
