@@ -131,7 +131,7 @@ public static class Scenes
 			"get_erg", "get_saved_energy_bonus", "get_score_bonus", "level_load", "level_lose", "level_win", "mushroom_place",
 			"ok", "place_on_acid", "plant_bomb", "player_destroy", "show_window", "solution_turn", "wall_destroy", "wrong", "yes" },
 			name => Clip(name, 0.5f));
-		sound.levelMusic = new[] { Clip("music_level_1", 60), Clip("music_level_2", 60), Clip("music_level_3", 60) };
+		sound.levelMusic = new[] { Clip("music_level_1", 20), Clip("music_level_2", 20), Clip("music_level_3", 20) };
 		sound.menuMusic = Clip("music_menu", 60);
 
 		var cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };

@@ -55,8 +55,8 @@ public static class Achievements{
 		if(controller==null){
 			controller=(ControllerScript)GameObject.FindWithTag("GameController").GetComponent(typeof(ControllerScript));
 		}
-		achievementsData.Save(System.IO.Path.Combine(Application.dataPath, controller.achievementsDataFileName));
-		achievementsData=AchievementsData.Load(System.IO.Path.Combine(Application.dataPath, controller.achievementsDataFileName));
+		achievementsData.Save(System.IO.Path.Combine(controller.GetSavePath(false), controller.achievementsDataFileName));
+		achievementsData=AchievementsData.Load(System.IO.Path.Combine(controller.GetSavePath(false), controller.achievementsDataFileName));
 	}
 	/// <summary>
 	/// Each call counts one bonus, whatever bonusValue is.
@@ -103,6 +103,22 @@ public static class Achievements{
 		// and the first five are checked as zero or less.
 		AchievementController.ProcessAchieve("total_double_drops_collected", totalCollectedDoubleDrops-5);
 	}
+	/// <summary>
+	/// Ergs taken within ergsStreakDelay seconds of each other make a streak. Called with false every
+	/// frame: once the delay runs out, the streak's length is checked against the tiers.
+	/// </summary>
 	public static void ErgsStreak(bool gotErg){
+		if(gotErg){
+			ergsStreakCount++;
+			ergsStreakTimer=0;
+			ergsStreakTimerEnabled=true;
+		}else if(ergsStreakTimerEnabled){
+			ergsStreakTimer+=Time.deltaTime;
+			if(ergsStreakTimer>ergsStreakDelay){
+				ergsStreakTimerEnabled=false;
+				AchievementController.ProcessAchieve("ergs_streak", ergsStreakCount);
+				ergsStreakCount=0;
+			}
+		}
 	}
 }

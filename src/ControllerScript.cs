@@ -265,6 +265,8 @@ public class ControllerScript : MonoBehaviour
 	void Start()
 	{
 		DestroyAnotherController();
+		// A copy made by a later scene removes itself and must not take over the shared managers.
+		if (!original) return;
 		
 		companyName = "EllaLia";
 		productName = "MushroomCommander";

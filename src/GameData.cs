@@ -62,6 +62,11 @@ public class GameData
 
 	public virtual void Save(string path)
 	{
+		XmlSerializer serializer = new XmlSerializer(typeof(GameData));
+		// FileMode.Create truncates an existing file, so the whole file is written anew.
+		Stream stream = new FileStream(path, FileMode.Create);
+		serializer.Serialize(stream, this);
+		stream.Close();
 	}
 
 	public static GameData Load(string path)

@@ -67,6 +67,13 @@ public sealed class Game : IDisposable
 		return rows[rows.Length - 1 - n / rows[0].Length][n % rows[0].Length];
 	}
 
+	/// <summary>Steps through the queued achievement windows.</summary>
+	public void CloseAchievements()
+	{
+		while (Do("look").Contains("Window \"Achievement unlocked\""))
+			Do(Do("look").Contains("Button <next>") ? "press next" : "press ok");
+	}
+
 	public ControllerScript Controller { get { return GameObject.FindWithTag("GameController").GetComponent<ControllerScript>(); } }
 	public string UserFile(string name) { return Path.Combine(dir, "home", ".config", "EllaLia", "MushroomCommander", name); }
 

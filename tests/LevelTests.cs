@@ -120,7 +120,7 @@ public class LevelTests
 			game.Do("wait 4");
 			Assert.Equal(20 + 1000 + 3 * 25, game.Controller.score);
 			Assert.Contains("Window \"Achievement unlocked\"", game.Do("look"));
-			game.Do("press next", "press next", "press next", "press ok");
+			game.CloseAchievements();
 			Assert.Contains("Window \"Level completed\"", game.Do("look"));
 			game.Do("press next");
 			Assert.Equal("scene_1_2", Application.loadedLevelName);
@@ -164,8 +164,9 @@ public class LevelTests
 	{
 		using (var game = new Game())
 		{
-			game.Do(Level1, "press 1", "cell 8", "cell 9", "cell 15", "cell 10", "cell 21", "cell 22", "wait 4",
-				"press next", "press next", "press next", "press ok", "press home", Level1, "press 1");
+			game.Do(Level1, "press 1", "cell 8", "cell 9", "cell 15", "cell 10", "cell 21", "cell 22", "wait 4");
+			game.CloseAchievements();
+			game.Do("press home", Level1, "press 1");
 			game.Controller.premium = true;
 			game.Do("press menu", "press solution", "wait 5");
 			Assert.Equal(new[] { 8, 9, 15, 10, 21, 22 }.Select(n => 'B'), new[] { 8, 9, 15, 10, 21, 22 }.Select(game.Cell));

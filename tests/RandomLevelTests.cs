@@ -64,7 +64,8 @@ public class RandomLevelTests
 			game.Do("press Random level");
 			string[] before = game.Field();
 			SpendEnergy(game);
-			game.Do("wait 2", "press ok");
+			game.Do("wait 2");
+			game.CloseAchievements();
 			Assert.Contains("Window \"Random level finished\"", game.Do("look"));
 			game.Do("press restart");
 			Assert.Equal(before, game.Field());
@@ -80,7 +81,9 @@ public class RandomLevelTests
 		{
 			game.Do("press Random level");
 			SpendEnergy(game);
-			game.Do("wait 2", "press ok", "press next");
+			game.Do("wait 2");
+			game.CloseAchievements();
+			game.Do("press next");
 			string[] rows = game.Field();
 			Assert.Contains(rows[0].Length + "x" + rows.Length, new[] { "17x12", "16x13" });
 			Assert.Equal(11, game.Controller.randomLevelErgCount);
