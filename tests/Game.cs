@@ -16,7 +16,6 @@ public sealed class Game : IDisposable
 {
 	public readonly string dir = Path.Combine(Path.GetTempPath(), "grid-game-" + Guid.NewGuid().ToString("N"));
 	public readonly List<string> output = new List<string>();
-	readonly Player player;
 
 	/// <summary>The game's static state as it is before any game runs.</summary>
 	static readonly Dictionary<FieldInfo, object> initial = typeof(ControllerScript).Assembly.GetTypes()
@@ -24,17 +23,35 @@ public sealed class Game : IDisposable
 		.Where(f => !f.IsLiteral && !f.IsInitOnly && !f.DeclaringType.ContainsGenericParameters)
 		.ToDictionary(f => f, f => f.GetValue(null));
 
+	readonly int seed;
+	readonly bool statistics;
+	Player player;
+
 	public Game(int seed = 1, bool statistics = false, Action<string> setup = null)
 	{
-		foreach (var field in initial)
-			field.Key.SetValue(null, field.Value is System.Collections.IList ? Activator.CreateInstance(field.Value.GetType()) : field.Value);
+		this.seed = seed;
+		this.statistics = statistics;
 		Directory.CreateDirectory(Path.Combine(dir, "Data"));
 		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data")))
 			File.Copy(file, Path.Combine(dir, "Data", Path.GetFileName(file)));
 		Directory.CreateDirectory(Path.Combine(dir, "home", ".config"));
+		setup?.Invoke(dir);
+		Launch();
+	}
+
+	/// <summary>Quits and starts the game again on the same files.</summary>
+	public void Relaunch()
+	{
+		Do("quit");
+		Launch();
+	}
+
+	void Launch()
+	{
+		foreach (var field in initial)
+			field.Key.SetValue(null, field.Value is System.Collections.IList ? Activator.CreateInstance(field.Value.GetType()) : field.Value);
 		Environment.SetEnvironmentVariable("HOME", Path.Combine(dir, "home"));
 		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-		setup?.Invoke(dir);
 		Host.output = output.Add;
 		player = new Player(Path.Combine(dir, "Data"), seed, statistics);
 	}
