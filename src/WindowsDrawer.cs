@@ -335,7 +335,7 @@ public class WindowsDrawer : MonoBehaviour
 		
 		// Fetched again whenever it is missing, as happens after a level scene loads.
 		if (grid == null)
-		if (Application.loadedLevelName != "MainMenu")
+		if (Application.loadedLevelName != "MainMenu" && Application.loadedLevelName != "GameCompleted")
 		grid = (Grid)GameObject.Find("GameField").GetComponent(typeof(Grid));
 	}
 	

@@ -14,7 +14,10 @@ public class FeatureTests
 	{
 		using (var game = new Game())
 		{
-			game.Do("press Options", "press Sound off", "press Full screen", "press 800 x 600", "press Show tutorials");
+			string[] slider = game.Do("press Options", "look").Split('\n').Last(l => l.Contains("Slider")).Split('[', ']')[1].Split(' ');
+			game.Do("click " + (int.Parse(slider[0]) + int.Parse(slider[2]) / 5) + " " + (int.Parse(slider[1]) + 5));
+			Assert.Equal(0.2f, game.Controller.soundManager.GetMusicVolume(), 2);
+			game.Do("press Sound off", "press Full screen", "press 800 x 600", "press Show tutorials");
 			Assert.Equal(0, game.Controller.soundManager.GetSoundVolume());
 			Assert.False(Screen.fullScreen);
 			Assert.Equal(800, Screen.width);
@@ -24,7 +27,7 @@ public class FeatureTests
 
 			game.Relaunch();
 			Assert.Equal(0, game.Controller.soundManager.GetSoundVolume());
-			Assert.Equal(0.75f, game.Controller.soundManager.GetMusicVolume());
+			Assert.Equal(0.2f, game.Controller.soundManager.GetMusicVolume(), 2);
 			Assert.Equal(600, Screen.height);
 			Assert.True(game.Controller.showTutorials);
 
@@ -100,9 +103,12 @@ public class FeatureTests
 			const string fail = "press Select level|press 1|cell 8|cell 9|cell 10|press home";
 			Do(game, fail);
 			Do(game, fail);
-			game.Do("press Random level", "press menu", "press restart", "quit");
+			Do(game, Win1);
+			game.CloseAchievements();
+			game.Do("press home", "press Random level", "press menu", "press restart", "quit");
 			StatisticData data = StatisticData.Load(Path.Combine(game.dir, "Data", "statisticData.xml"));
 			Assert.Equal(2, data.totalLevelsFail);
+			Assert.Equal(1, data.totalLevelsDone);
 			Assert.Equal(1, data.totalRandomLevelsFail);
 			Assert.True(data.totalPlayRandomTime > 0);
 			Assert.Single(data.session);

@@ -45,7 +45,6 @@ namespace UnityEngine
 		}
 
 		public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-		public static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.Key); } }
 
 		/// <summary>A prefab is an asset: never found, hit or sent messages.</summary>
 		public static GameObject MakePrefab(string name, string tag, params Type[] components)

@@ -30,21 +30,15 @@ namespace UnityEngine
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.kept = true;
 		}
-		public static Object Instantiate(Object original) { return Instantiate(original, Vector3.zero, Quaternion.identity, false); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, true); }
-
-		static Object Instantiate(Object original, Vector3 position, Quaternion rotation, bool place)
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, null, map);
 			copy.name = source.name + "(Clone)";
-			if (place)
-			{
-				Vector3 delta = position - source.transform.position;
-				foreach (Transform t in copy.transform.Tree()) t.position = t.position + delta;
-				copy.transform.rotation = rotation;
-			}
+			Vector3 delta = position - source.transform.position;
+			foreach (Transform t in copy.transform.Tree()) t.position = t.position + delta;
+			copy.transform.rotation = rotation;
 			foreach (var pair in map)
 				if (pair.Key is MonoBehaviour) Serialization.CopyFields(pair.Key, pair.Value, map);
 			Host.AwakeTree(copy);
@@ -85,7 +79,6 @@ namespace UnityEngine
 		public bool activeSelf { get; internal set; } = true;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -134,7 +127,6 @@ namespace UnityEngine
 			foreach (Transform t in transform.Tree().ToList())
 				if (t.gameObject.activeInHierarchy) Host.SendTo(t.gameObject, method, arg);
 		}
-		public void SendMessage(string method, object arg) { Host.SendTo(this, method, arg); }
 		public void SendMessageUpwards(string method, object arg)
 		{
 			for (Transform t = transform; t != null; t = t.parent)
@@ -160,10 +152,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
-		public void BroadcastMessage(string method) { gameObject.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object arg) { gameObject.BroadcastMessage(method, arg); }
-		public void SendMessageUpwards(string method, object arg) { gameObject.SendMessageUpwards(method, arg); }
 	}
 
 	public class Behaviour : Component
@@ -198,7 +186,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal List<Transform> children = new List<Transform>();
 		Transform _parent;
@@ -218,8 +206,6 @@ namespace UnityEngine
 			set { position = _parent == null ? value : _parent.position + value; }
 		}
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 
 		// Setting the parent keeps the world position and the world scale.
 		public Transform parent
@@ -248,7 +234,6 @@ namespace UnityEngine
 			foreach (Transform c in children.ToList())
 				foreach (Transform t in c.Tree()) yield return t;
 		}
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }

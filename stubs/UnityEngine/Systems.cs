@@ -174,7 +174,6 @@ namespace UnityEngine
 			return a;
 		}
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 
