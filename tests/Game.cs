@@ -92,7 +92,7 @@ public sealed class Game : IDisposable
 	}
 
 	public ControllerScript Controller { get { return GameObject.FindWithTag("GameController").GetComponent<ControllerScript>(); } }
-	public string UserFile(string name) { return Path.Combine(dir, "home", ".config", "EllaLia", "MushroomCommander", name); }
+	public string UserFile(string name) { return Path.Combine(Controller.GetSavePath(false), name); }
 
 	public void Dispose()
 	{
