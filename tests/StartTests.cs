@@ -18,6 +18,8 @@ public class StartTests
 
 			string levels = game.Do("press Select level", "look");
 			Assert.Contains("Forest /  (0 / 2)", levels);
+			Assert.Contains("sound: wrong", game.Do("press 2"));
+			Assert.Equal("MainMenu", UnityEngine.Application.loadedLevelName);
 			Assert.DoesNotContain("Exception", string.Join("\n", game.output));
 		}
 	}
