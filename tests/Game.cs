@@ -87,8 +87,8 @@ public sealed class Game : IDisposable
 	/// <summary>Steps through the queued achievement windows.</summary>
 	public void CloseAchievements()
 	{
-		while (Do("look").Contains("Window \"Achievement unlocked\""))
-			Do(Do("look").Contains("Button <next>") ? "press next" : "press ok");
+		for (string screen = Do("look"); screen.Contains("Window \"Achievement unlocked\""); screen = Do("look"))
+			Do(screen.Contains("Button <next>") ? "press next" : "press ok");
 	}
 
 	public ControllerScript Controller { get { return GameObject.FindWithTag("GameController").GetComponent<ControllerScript>(); } }

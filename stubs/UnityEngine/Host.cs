@@ -88,7 +88,7 @@ namespace UnityEngine
 			finally { building = false; }
 			foreach (GameObject go in objects.Skip(first).ToList()) AwakeTree(go);
 			if (notify)
-				foreach (GameObject go in Live()) Send(go, "OnLevelWasLoaded", index);
+				foreach (GameObject go in Live()) SendTo(go, "OnLevelWasLoaded", index);
 		}
 
 		internal static void AwakeTree(GameObject root)
@@ -102,7 +102,7 @@ namespace UnityEngine
 			}
 		}
 
-		static List<GameObject> Live() { return objects.Where(o => !o.destroyed && o.activeInHierarchy).ToList(); }
+		internal static List<GameObject> Live() { return objects.Where(o => !o.destroyed && o.activeInHierarchy).ToList(); }
 
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
@@ -192,8 +192,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour m && !m.destroyed) Call(m, method, arg);
 		}
 
-		static void Send(GameObject go, string method, object arg) { SendTo(go, method, arg); }
-
 		static MethodInfo[] Find(Type type, string name)
 		{
 			string key = type.FullName + ":" + name;
@@ -249,7 +247,7 @@ namespace UnityEngine
 		static void SendQuit()
 		{
 			quitSent = true;
-			foreach (GameObject go in Live()) Send(go, "OnApplicationQuit", null);
+			foreach (GameObject go in Live()) SendTo(go, "OnApplicationQuit", null);
 		}
 	}
 

@@ -133,11 +133,10 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy) Host.SendTo(t.gameObject, method, arg);
 		}
 
-		static IEnumerable<GameObject> Live() { return Host.objects.Where(o => !o.destroyed && o.activeInHierarchy).ToList(); }
-		public static GameObject Find(string name) { return Live().FirstOrDefault(o => o.name == name); }
-		public static GameObject FindWithTag(string tag) { return Live().FirstOrDefault(o => o.tag == tag); }
+		public static GameObject Find(string name) { return Host.Live().FirstOrDefault(o => o.name == name); }
+		public static GameObject FindWithTag(string tag) { return Host.Live().FirstOrDefault(o => o.tag == tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Live().Where(o => o.tag == tag).ToArray(); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Live().Where(o => o.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object

@@ -106,7 +106,7 @@ namespace UnityEngine
 		/// <summary>Rays run along +z: every active box holding the origin's x/y, in creation order.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray)
 		{
-			return Host.objects.Where(o => !o.destroyed && o.activeInHierarchy)
+			return Host.Live()
 				.SelectMany(o => o.components.OfType<BoxCollider>())
 				.Where(c => c.enabled && !c.destroyed && c.Holds(ray.origin.x, ray.origin.y))
 				.Select(c => new RaycastHit { collider = c }).ToArray();
