@@ -193,4 +193,18 @@ public class LevelTests
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 		}
 	}
+
+	[Fact]
+	public void ResolutionChangeKeepsEveryPieceInItsCell()
+	{
+		using (var game = new Game())
+		{
+			game.Do(Level1, "press 1");
+			string[] before = game.Field();
+			game.Do("press menu", "press Options", "press 800 x 600", "press cancel");
+			Assert.Equal(before, game.Field());
+			game.Do("cell 8");
+			Assert.Equal('B', game.Cell(8));
+		}
+	}
 }

@@ -36,8 +36,7 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, null, map);
 			copy.name = source.name + "(Clone)";
-			Vector3 delta = position - source.transform.position;
-			foreach (Transform t in copy.transform.Tree()) t.position = t.position + delta;
+			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (var pair in map)
 				if (pair.Key is MonoBehaviour) Serialization.CopyFields(pair.Key, pair.Value, map);
@@ -51,10 +50,10 @@ namespace UnityEngine
 			map[source] = go;
 			go.tag = source.tag;
 			go.activeSelf = source.activeSelf;
-			go.transform.position = source.transform.position;
 			go.transform.rotation = source.transform.rotation;
 			go.transform.eulerAngles = source.transform.eulerAngles;
 			if (parent != null) go.transform.Attach(parent);
+			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localScale = source.transform.localScale;
 			map[source.transform] = go.transform;
 			foreach (Component c in source.components)
@@ -189,7 +188,7 @@ namespace UnityEngine
 	{
 		internal List<Transform> children = new List<Transform>();
 		Transform _parent;
-		public Vector3 position;
+		Vector3 _localPosition;
 		Vector3 _localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 eulerAngles;
@@ -199,10 +198,17 @@ namespace UnityEngine
 		{
 			get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
 		}
-		public Vector3 localPosition
+		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
+		// A child's world position is its parent's position + the parent's world scale x its local position.
+		public Vector3 position
 		{
-			get { return _parent == null ? position : position - _parent.position; }
-			set { position = _parent == null ? value : _parent.position + value; }
+			get { return _parent == null ? _localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, _localPosition); }
+			set
+			{
+				if (_parent == null) { _localPosition = value; return; }
+				Vector3 d = value - _parent.position, s = _parent.lossyScale;
+				_localPosition = new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
+			}
 		}
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 
@@ -212,8 +218,9 @@ namespace UnityEngine
 			get { return _parent; }
 			set
 			{
-				Vector3 lossy = lossyScale;
+				Vector3 world = position, lossy = lossyScale;
 				Attach(value);
+				position = world;
 				Vector3 p = _parent == null ? Vector3.one : _parent.lossyScale;
 				_localScale = new Vector3(Div(lossy.x, p.x), Div(lossy.y, p.y), Div(lossy.z, p.z));
 			}
