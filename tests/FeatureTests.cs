@@ -96,6 +96,17 @@ public class FeatureTests
 	}
 
 	[Fact]
+	public void WindowButtonDoesNotFireTheMenuButtonBeneath()
+	{
+		using (var game = new Game())
+		{
+			game.Do("press Select level", "press block_2", "press Get premium");
+			Assert.True(game.Controller.premium);
+			Assert.DoesNotContain("Window", game.Do("look"));
+		}
+	}
+
+	[Fact]
 	public void StatisticsCountLevelsAndSessions()
 	{
 		using (var game = new Game(statistics: true))

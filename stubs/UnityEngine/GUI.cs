@@ -84,8 +84,19 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static GUISkin skin = new GUISkin();
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
+		// The control (rect and text) that took the press, and the one taking it in this frame.
+		static string pressed, taking;
+		static bool takingInWindow;
 
 		internal static void BeginFrame() { offsets.Clear(); offsets.Push(new Vector2(0, 0)); color = Color.white; depth = 0; }
+
+		/// <summary>After OnGUI: a press goes to the control that took it; a release lets it go.</summary>
+		internal static void EndFrame()
+		{
+			if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonUp(0)) pressed = taking;
+			taking = null;
+			takingInWindow = false;
+		}
 
 		static Rect Absolute(Rect r) { Vector2 o = offsets.Peek(); return new Rect(r.x + o.x, r.y + o.y, r.width, r.height); }
 
@@ -100,9 +111,16 @@ namespace UnityEngine
 			return Record(kind, rect, string.IsNullOrEmpty(content.text) ? content.tooltip : content.text, content.image);
 		}
 
+		/// <summary>
+		/// The first control under a press takes it, a window's before those beneath it; only that
+		/// control fires, on a release inside it.
+		/// </summary>
 		static bool ReleasedIn(Rect abs)
 		{
-			return Input.GetMouseButtonUp(0) && abs.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+			string key = abs + Host.drawing[Host.drawing.Count - 1].text;
+			bool inside = abs.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)), inWindow = offsets.Count > 1;
+			if (Input.GetMouseButtonDown(0) && inside && (taking == null || inWindow && !takingInWindow)) { taking = key; takingInWindow = inWindow; }
+			return Input.GetMouseButtonUp(0) && inside && key == pressed;
 		}
 
 		public static bool Button(Rect rect, string text) { return ReleasedIn(Record("Button", rect, text, null)); }

@@ -136,6 +136,7 @@ namespace UnityEngine
 			drawing = new List<GuiItem>();
 			GUI.BeginFrame();
 			Phase("OnGUI");
+			GUI.EndFrame();
 			screen = drawing;
 			Input.EndFrame();
 			FlushDestroys();
