@@ -188,27 +188,20 @@ namespace UnityEngine
 	{
 		internal List<Transform> children = new List<Transform>();
 		Transform _parent;
-		Vector3 _localPosition;
-		Vector3 _localScale = Vector3.one;
+		public Vector3 localPosition;
+		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 eulerAngles;
 
-		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 		public Vector3 lossyScale
 		{
-			get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
+			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
-		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
 		// A child's world position is its parent's position + the parent's world scale x its local position.
 		public Vector3 position
 		{
-			get { return _parent == null ? _localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, _localPosition); }
-			set
-			{
-				if (_parent == null) { _localPosition = value; return; }
-				Vector3 d = value - _parent.position, s = _parent.lossyScale;
-				_localPosition = new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
-			}
+			get { return _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition); }
+			set { localPosition = _parent == null ? value : Div(value - _parent.position, _parent.lossyScale); }
 		}
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 
@@ -221,11 +214,11 @@ namespace UnityEngine
 				Vector3 world = position, lossy = lossyScale;
 				Attach(value);
 				position = world;
-				Vector3 p = _parent == null ? Vector3.one : _parent.lossyScale;
-				_localScale = new Vector3(Div(lossy.x, p.x), Div(lossy.y, p.y), Div(lossy.z, p.z));
+				localScale = _parent == null ? lossy : Div(lossy, _parent.lossyScale);
 			}
 		}
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
+		static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z)); }
 
 		internal void Attach(Transform value)
 		{
