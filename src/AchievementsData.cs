@@ -65,7 +65,7 @@ public class AchievementsData{
     {
         XmlSerializer serializer = new XmlSerializer(typeof(AchievementsData));
         // FileMode.Create truncates any existing file before writing.
-        System.IO.Stream stream = new FileStream(path, FileMode.Create);
+        using System.IO.Stream stream = new FileStream(path, FileMode.Create);
         serializer.Serialize(stream, this);
         stream.Close();
     }
@@ -74,7 +74,7 @@ public class AchievementsData{
     {
         XmlSerializer serializer = new XmlSerializer(typeof(AchievementsData));
         // FileMode.Open throws if the file does not exist yet.
-        System.IO.Stream stream = new FileStream(path, FileMode.Open);
+        using System.IO.Stream stream = new FileStream(path, FileMode.Open);
         AchievementsData container = serializer.Deserialize(stream) as AchievementsData;
         stream.Close();
         return container;

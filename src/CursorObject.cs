@@ -64,8 +64,8 @@ public class CursorObject: FieldObject{
 		Vector3 pos=transform.position;
 		pos.x=pos.x-controller.grid.leftOffset;
 
-	// Cleared each frame, and a press while paused blocks the release click that follows.
-	noWindowsOpened=true;
+	// Set on each press, and a press while paused blocks the release click that follows.
+	if(Input.GetMouseButtonDown(0))noWindowsOpened=!controller.gamePaused;
 	if(controller.gamePaused==false){
 		
 	// Set by DoAnotherEnemyTurn and run on the next unpaused frame.
@@ -223,6 +223,7 @@ public class CursorObject: FieldObject{
 
 			currentEnergyModifier=0;
 			ballCreated=false;
+			placeOnAcid=false;
 
 			// Replay places the cursor directly, so it skips the pointer-inside-field check.
 			if(InsideField((int)Input.mousePosition.x,(int)Input.mousePosition.y)==true||controller.playingSolution==true)
@@ -256,8 +257,8 @@ public class CursorObject: FieldObject{
 					else{
 
 						// Only a cell free of ball, wall and enemy takes a piece. Tags are checked
-						// one by one, so one click may reach several calls, and ballCreated in
-						// CreateBall keeps it to one piece.
+						// one by one, so one click may reach several calls, and ballCreated keeps
+						// it to one piece or bomb.
 						if(SearchInArray(hits,"ball")==null&&SearchInArray(hits,"wall")==null&&SearchInArray(hits,"enemy")==null){
 						if(SearchInArray(hits,"acid")!=null){
 							placeOnAcid=true;
@@ -324,7 +325,7 @@ public class CursorObject: FieldObject{
 				string kind=kinds[j];
 				print("compare: "+hits[i]+" : "+kinds[j]+" - "+hitTag+" : "+kind);
 				if(kind==hitTag){
-					clickObjects[i]=hits[i].transform.gameObject;
+					clickObjects[kindsCount]=hits[i].transform.gameObject;
 					kindsCount++;
 					print("founded, increase count: "+kindsCount);
 					}
@@ -343,7 +344,8 @@ public class CursorObject: FieldObject{
 
 	public virtual IEnumerator EnemyTurn(){
 		yield return new WaitForSeconds(enemy_turn_delay);
-		if(controller.enemy==true)
+		// With the last erg taken the level is over and the enemy has no turn.
+		if(controller.enemy==true&&GameObject.FindWithTag("erg")!=null)
 		{
 			Vector2 newPosition=Pathfinder.GetNextBallPosition();
 			bool placeFree=true;
@@ -356,6 +358,7 @@ public class CursorObject: FieldObject{
 					// "(Clone)" suffix, are matched too.
 					if(hitName=="ball"||hitName=="ball(Clone)")placeFree=false;
 						else if(hitName=="wall"||hitName=="wall(Clone)")placeFree=false;
+						else if(hitName=="enemyBall"||hitName=="enemyBall(Clone)")placeFree=false;
     				else if(hitName=="acid")enemyOnAcid=true;
 				}
 			}
@@ -412,6 +415,8 @@ public class CursorObject: FieldObject{
 			myExplosion.plantedByPlayer=true;
 			
 			controller.gotBomb=false;
+			// The bomb is this click's placement, so no piece grows with it.
+			ballCreated=true;
 			// Every player move sends "TurnOnAcid" to all field objects and then gives the enemy a
 			// turn.
 			gameObject.SendMessageUpwards("CallForAllFieldObjects","TurnOnAcid");

@@ -68,7 +68,8 @@ public class ErgScript : FieldObject
 
 	public override void OnDestroy()
 	{
-		if (controller != null)
+		// Only an item that has counted itself takes itself off the count.
+		if (controller != null && registered)
 			controller.ergsOnLevel -= 1;
 	}
 }

@@ -7,6 +7,7 @@ public class ExplosionScript : FieldObject
 	public bool plantedByPlayer;
 	public GameObject explosionPrefab;
 	public bool playSound = true;
+	private bool exploding;
 
 	public virtual void Awake()
 	{
@@ -22,9 +23,12 @@ public class ExplosionScript : FieldObject
 		int end2 = animator.GetCurrentAnimatorStateInfo(0).nameHash;
 
 		// The bomb removes itself when its animation reaches endOfExplosion. OnDestroy then
-		// performs the blast.
+		// performs the blast; a bomb removed with its scene or field does not blow up.
 		if (end2 == end1)
+		{
+			exploding = true;
 			Destroy(gameObject);
+		}
 	}
 
 	public virtual void DoExplosion()
@@ -43,6 +47,8 @@ public class ExplosionScript : FieldObject
 
 	public override void OnDestroy()
 	{
+		if (!exploding)
+			return;
 		grid.refreshField = true;
 		// Hits are gathered before the blast effect is spawned at the same cell.
 		RaycastHit[] cells = PermanentData.CheckPosition(new Vector2(transform.position.x, transform.position.y));

@@ -134,7 +134,7 @@ public class FieldObject : MonoBehaviour
 	public virtual void PlaySound(string soundName, bool randomPitch)
 	{
 		CheckInit();
-		controller.soundManager.PlaySound(soundName, true);
+		controller.soundManager.PlaySound(soundName, randomPitch);
 	}
 
 	public virtual void Kill()

@@ -64,7 +64,7 @@ public class GameData
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(GameData));
 		// FileMode.Create truncates an existing file, so the whole file is written anew.
-		Stream stream = new FileStream(path, FileMode.Create);
+		using Stream stream = new FileStream(path, FileMode.Create);
 		serializer.Serialize(stream, this);
 		stream.Close();
 	}
@@ -73,7 +73,7 @@ public class GameData
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(GameData));
 		// FileMode.Open throws when the file does not exist.
-		Stream stream = new FileStream(path, FileMode.Open);
+		using Stream stream = new FileStream(path, FileMode.Open);
 		GameData result = serializer.Deserialize(XmlReader.Create(stream, CreateReaderSettings())) as GameData;
 		stream.Close();
 

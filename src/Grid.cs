@@ -41,8 +41,6 @@ public class Grid : MonoBehaviour
         PermanentData.grid = this;
         controller.grid = this;
         controller.CheckEnemy();
-        controller.squareSize = squareSize;
-        controller.topOffset = topOffset;
 
         // A zero in PermanentData means no override, so the inspector count is kept.
         if (controller.randomLevel == true)
@@ -54,6 +52,8 @@ public class Grid : MonoBehaviour
         }
 
         SetCamera();
+        controller.squareSize = squareSize;
+        controller.topOffset = topOffset;
         BuildGrid();
         GatherFieldMaps();
         Pathfinder.Start();
@@ -105,8 +105,6 @@ public class Grid : MonoBehaviour
         controller = gameControllerObject.GetComponent(typeof(ControllerScript)) as ControllerScript;
         controller.grid = this;
         controller.CheckEnemy();
-        controller.squareSize = squareSize;
-        controller.topOffset = topOffset;
 
         if (controller.randomLevel == true)
         {
@@ -116,6 +114,8 @@ public class Grid : MonoBehaviour
                 squareCountVertical = PermanentData.squareCountVertical;
         }
         SetCamera();
+        controller.squareSize = squareSize;
+        controller.topOffset = topOffset;
         BuildGrid();
         Pathfinder.Start();
     }
@@ -182,7 +182,7 @@ public class Grid : MonoBehaviour
             decorPosition.x = Random.Range(0 + offset, fieldWidth - offset);
             decorPosition.x += leftOffset;
             decorPosition.y = Random.Range(0 + offset, fieldHeight - offset);
-            decorPosition.y += topOffset;
+            decorPosition.y += bottomOffset;
             decorPosition.z = -1.4f;
             GameObject decorElement = (GameObject)Instantiate(controller.decorPrefab, decorPosition, Quaternion.identity);
             decorElement.transform.parent = this.transform;
@@ -285,9 +285,9 @@ public class Grid : MonoBehaviour
     public void SetPathfinder()
     {
         Pathfinder.topOffset = this.topOffset;
-        Pathfinder.leftOffset = this.offsets;
-        Pathfinder.bottomOffset = this.offsets;
-        Pathfinder.rightOffset = this.offsets;
+        Pathfinder.leftOffset = this.leftOffset;
+        Pathfinder.bottomOffset = this.bottomOffset;
+        Pathfinder.rightOffset = this.rightOffset;
         Pathfinder.squaresCountHorizontal = this.squareCountHorizontal;
         Pathfinder.squaresCountVertical = this.squareCountVertical;
         Pathfinder.squareSize = this.squareSize;

@@ -277,8 +277,9 @@ public class LevelCreatorScript : FieldObject
 				}
 			}
 			
-			// With no square at that distance, availableCount is 0 and the fresh array's first
-			// entry, square 0, is used.
+			// With no square at that distance no more pickups are placed, as none could be
+			// reached.
+			if(availableCount == 0) break;
 			int randomAvailable = (int) Mathf.Floor(UnityEngine.Random.Range(0,availableCount));
 			
 			int chosenOne = available[randomAvailable];
@@ -524,8 +525,8 @@ public class LevelCreatorScript : FieldObject
 
 		for(int i = grid.squareCountVertical; i > 0; i--)
 		{
-			// n2 is the first square of a row and n2+W-1 the last, giving the side columns.
-			int n2 = i * grid.squareCountHorizontal;
+			// n2 is the first square of row i-1 and n2+W-1 the last, giving the side columns.
+			int n2 = (i-1) * grid.squareCountHorizontal;
 			
 			CreateWallAtNumber(n2);
 			CreateWallAtNumber(n2+grid.squareCountHorizontal-1);
@@ -764,6 +765,8 @@ public class LevelCreatorScript : FieldObject
 
     public virtual void CreateWallAtNumber(int position)
     {
+		// A square that already holds a wall gets no second one.
+		if(CheckNumber(position) == false)
 		CreateAtNumber(position,"wall");
     }
 
@@ -802,7 +805,9 @@ public class LevelCreatorScript : FieldObject
 			case "plantedBomb":{} break;
 		}
 		
-		// Every created object is parented under the grid object.
+		// Every created object is parented under the grid object; the kinds above with no prefab
+		// create nothing.
+		if(createdObject != null)
 		createdObject.transform.parent = fieldObject.transform;
 	}
 

@@ -151,14 +151,14 @@ public class LevelsData{
 
 	public virtual void Save(string path){
 		XmlSerializer serializer=new XmlSerializer(typeof(LevelsData));
-		Stream stream=new FileStream(path, FileMode.Create);
+		using Stream stream = new FileStream(path, FileMode.Create);
 		serializer.Serialize(stream, this);
 		stream.Close();
 	}
 
 	public static LevelsData Load(string path){
 		XmlSerializer serializer=new XmlSerializer(typeof(LevelsData));
-		Stream stream=new FileStream(path, FileMode.Open);
+		using Stream stream = new FileStream(path, FileMode.Open);
 		LevelsData container=serializer.Deserialize(stream) as LevelsData;
 		stream.Close();
 		return container;

@@ -19,7 +19,7 @@ public class OptionsData
 	public virtual void Save(string path)
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(OptionsData));
-		Stream stream = new FileStream(path, FileMode.Create);
+		using Stream stream = new FileStream(path, FileMode.Create);
 		serializer.Serialize(stream, this);
 		stream.Close();
 	}
@@ -27,7 +27,7 @@ public class OptionsData
 	public static OptionsData Load(string path)
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(OptionsData));
-		Stream stream = new FileStream(path, FileMode.Open);
+		using Stream stream = new FileStream(path, FileMode.Open);
 		OptionsData options = serializer.Deserialize(stream) as OptionsData;
 		stream.Close();
 		return options;

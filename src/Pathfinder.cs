@@ -43,6 +43,10 @@ public static class Pathfinder{
 		// FindTarget leaves foundedPath from the last pair it tried, not from the chosen pair, so
 		// the path is computed again for the chosen pair.
 		ObjectsPair pair = FindTarget("enemy", "erg");
+		// When no enemy reaches an erg, an enemy's own square comes back: it is taken, so the
+		// enemy is blocked.
+		if(pair.firstObject == null)
+			return GameObject.FindWithTag("enemy").transform.position;
 		FindPath(new Vector2(pair.firstObject.transform.position.x, pair.firstObject.transform.position.y), 
 				new Vector2(pair.secondObject.transform.position.x, pair.secondObject.transform.position.y));
 		
@@ -140,9 +144,8 @@ public static class Pathfinder{
 			FindPath(position, to);
 			
 			foundedPath = FindPath(position, to);
-			int tmp = foundedPath.Length;
-			if(tmp != null){
-				int foundPathLength = tmp;
+			if(foundedPath != null){
+				int foundPathLength = foundedPath.Length;
 				if(foundPathLength < minLength){
 					minLength = foundPathLength;
 					Vector2 pos = NumberToPixel(foundedPath[0]);
@@ -185,7 +188,8 @@ public static class Pathfinder{
 		
 		
 		// Expands one wave front per pass, at most 100 fronts. Once the target has a weight, i =
-		// 200 ends the loop, and tWeight is one less than the target's weight.
+		// 200 ends the loop, and tWeight is one less than the target's weight. A target still
+		// unreached after that gives null.
 		for(int i = 0; i < 100; i++){
 			if(SetNextWeights(tWeight, toNum) == false){
 				return null;
@@ -197,6 +201,8 @@ public static class Pathfinder{
 				}
 			}
 		}
+		if (allSquares[toNum] == -900)
+			return null;
 		
 		int[] foundedWay = null;
 		foundedWay = new int[tWeight];

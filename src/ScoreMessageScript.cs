@@ -18,13 +18,14 @@ public class ScoreMessageScript : MonoBehaviour {
 	private Rect drawRect;
 	
 	/// <summary>
-	/// timeLeft is taken from time only here; changing time later does not reset it.
+	/// timeLeft is taken from time again in Start, once the serialized time is set.
 	/// </summary>
 	public ScoreMessageScript () {
 		timeLeft = time;
 	}
 	
 	public virtual void Start () {
+		timeLeft = time;
 		controller = (ControllerScript)GameObject.FindWithTag ("GameController").GetComponent(typeof(ControllerScript));
 		style = new GUIStyle(controller.whiteText);
 		

@@ -82,7 +82,7 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public virtual void PlaySound(string soundName, bool randomPitch){
 		CheckInit();
-		randomPitchSource.pitch = Random.Range (0.8f, 1.2f);
+		randomPitchSource.pitch = randomPitch ? Random.Range (0.8f, 1.2f) : 1;
 		randomPitchSource.PlayOneShot(GetSound (soundName), sndVol);
 	}
 	

@@ -58,7 +58,7 @@ public class StatisticData {//этот объект хранится в памя
 		var serializer = new XmlSerializer(typeof(StatisticData));
 		// FileMode.Create truncates an existing file, so each save replaces the whole previous
 		// content.
-		Stream stream = new FileStream(path, FileMode.Create);
+		using Stream stream = new FileStream(path, FileMode.Create);
 		serializer.Serialize(stream, this);
 		stream.Close();
 	}
@@ -67,7 +67,7 @@ public class StatisticData {//этот объект хранится в памя
 		var serializer = new XmlSerializer(typeof(StatisticData));
 		// FileMode.Open throws if the file does not exist; callers must handle a first run with no
 		// saved file.
-		Stream stream = new FileStream(path, FileMode.Open);
+		using Stream stream = new FileStream(path, FileMode.Open);
 		XmlReaderSettings settings = new XmlReaderSettings();
 		// With no resolver, external DTDs or entities named in the file are not fetched.
 		settings.XmlResolver = null;

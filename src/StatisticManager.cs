@@ -21,8 +21,8 @@ public static class StatisticManager {
 	}
 
 	public static void StartLevel(){
-		// The timer restarts only when the scene name changes, so reloading the same level keeps
-		// its first start time.
+		// The timer restarts only when the scene name changes; on a reload of the same level it
+		// runs on from the last finish or fail.
 		if (Application.loadedLevelName == "GameCompleted")
 			FinishGame ();
 		else if (Application.loadedLevelName != "MainMenu")
@@ -35,12 +35,16 @@ public static class StatisticManager {
 	public static void FinishLevel(){
 		if (Application.loadedLevelName != "MainMenu" && Application.loadedLevelName != "GameCompleted") {
 			controller.statisticData.totalLevelsDone+=1;
+			controller.statisticData.totalPlayStandartTime += (Time.time - levelTimer);
+			levelTimer = Time.time;
 		}
 	}
 
 	public static void FailLevel(){
 		if (Application.loadedLevelName != "MainMenu" && Application.loadedLevelName != "GameCompleted") {
 			controller.statisticData.totalLevelsFail+=1;
+			controller.statisticData.totalPlayStandartTime += (Time.time - levelTimer);
+			levelTimer = Time.time;
 		}
 	}
 

@@ -40,6 +40,8 @@ public class TutorialScript : MonoBehaviour {
 					controller.isTutorial = true;
 					SetWindowRect ();
 					
+					// Update retries Init until the controller has its windows drawer.
+					if (controller.windowsDrawer == null) return;
 					// GUIStyle is a reference type, so this font size also changes the
 					// controller's shared dropsWindow style.
 					tutorialBoxStyle = controller.windowsDrawer.dropsWindow;
@@ -132,15 +134,15 @@ public class TutorialScript : MonoBehaviour {
 			yPos=Screen.height - (heightLength + controller.squareSize);
 
 		windowRect = new Rect (xPos, yPos, widthLength, heightLength);
-		// On screens under 800 wide or 600 high that dimension is tripled and its offset cut to a
-		// third.
+		// On screens under 800 wide or 600 high that offset is cut to a third and the size fills
+		// the screen but for the same margin on the other side.
 		if (Screen.width < 800) {
 			windowRect.x = windowRect.x / 3;
-			windowRect.width = windowRect.width *  3;
+			windowRect.width = Screen.width - windowRect.x * 2;
 		}
 		if (Screen.height < 600) {
 			windowRect.y = windowRect.y / 3;
-			windowRect.height = windowRect.height *  3;
+			windowRect.height = Screen.height - windowRect.y * 2;
 		}
 	}
 

@@ -51,21 +51,13 @@ public class WeaponScript : BallScript {
 	//InteractObject
 	void CheckFloatDistance() {
 		// The check follows the move, so the object passes the limit by up to one step before
-		// turning; at 60 fps one step is about 0.033.
+		// turning back toward its start; at 60 fps one step is about 0.033.
 		if (this.transform.position.x > startPos.x + floatXDistance || this.transform.position.x < startPos.x - floatXDistance) {
-			if (!xPositiveMove) {
-				xPositiveMove = true;
-			} else {
-				xPositiveMove = false;
-			}
+			xPositiveMove = this.transform.position.x < startPos.x;
 		}
 
 		if (this.transform.position.y > startPos.y + floatYDistance || this.transform.position.y < startPos.y - floatYDistance) {
-			if (!yPositiveMove) {
-				yPositiveMove = true;
-			} else {
-				yPositiveMove = false;
-			}
+			yPositiveMove = this.transform.position.y < startPos.y;
 		}
 	}
 

@@ -489,18 +489,18 @@ public class WindowsDrawer : MonoBehaviour
 		
 		windowRect = new Rect(x,y,width,height);
 		
-		// On very narrow screens the left margin is cut to a third and the width tripled. Very
-		// short screens get the same treatment vertically.
+		// On very narrow screens the side margins are cut to a third and the width fills the rest.
+		// Very short screens get the same treatment vertically.
 		if (Screen.width < 640)
 		{
 			windowRect.x = windowRect.x/3;
-			windowRect.width = windowRect.width*3;
+			windowRect.width = Screen.width - windowRect.x*2;
 		}
 		
 		if (Screen.height < 480)
 		{
 			windowRect.y = windowRect.y/3;
-			windowRect.height = windowRect.height*3;
+			windowRect.height = Screen.height - windowRect.y*2;
 		}
 	}
 
@@ -768,7 +768,8 @@ public class WindowsDrawer : MonoBehaviour
 			if (windowAlreadyShowed)
 			{
 				GUI.Label(GetButtonRect(3,1,1,1), " "+controller.ergsCollectedOnLevel+"/"+controller.ergsCollectedOnLevelEnemy,bigLetters);
-				curSplashAnimTime += Time.deltaTime;
+				// OnGUI runs for several events a frame; the timer moves once, on the repaint.
+				if (Event.current.type == EventType.Repaint) curSplashAnimTime += Time.deltaTime;
 				if (curSplashAnimTime > splashAnimTime)
 				{
 					curSplashAnimTime = 0;

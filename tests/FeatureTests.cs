@@ -9,6 +9,13 @@ public class FeatureTests
 
 	static string Do(Game game, string commands) { return game.Do(commands.Split('|')); }
 
+	/// <summary>True when the first element drawn with this text lies inside a screen of the given size.</summary>
+	static bool Fits(string screen, string element, int width, int height)
+	{
+		int[] r = screen.Split('\n').First(l => l.Contains(element)).Split('[', ']')[1].Split(' ').Select(int.Parse).ToArray();
+		return r[0] >= 0 && r[1] >= 0 && r[0] + r[2] <= width && r[1] + r[3] <= height;
+	}
+
 	[Fact]
 	public void OptionsAreSavedToConfigAndReadAtTheNextLaunch()
 	{
@@ -34,6 +41,8 @@ public class FeatureTests
 			game.Do("press Select level", "press 1", "press menu", "press options", "press 1920x1080", "wait 0.1");
 			Grid grid = GameObject.Find("GameField").GetComponent<Grid>();
 			Assert.Equal((1080 - 1080 / 12 - 1080 / 64) / 4, grid.squareSize);
+			Screen.SetResolution(600, 450, false);   // a window narrower than any size offered
+			Assert.True(Fits(game.Do("wait 0.1", "look"), "Window", 600, 450));
 		}
 	}
 
@@ -65,6 +74,8 @@ public class FeatureTests
 		{
 			game.Do("press Options", "press Show tutorials", "press cancel", "press Select level", "press 1");
 			Assert.Contains("Label \"Click a cell next to", game.Do("look"));
+			Screen.SetResolution(700, 500, false);   // a window narrower than any size offered
+			Assert.True(Fits(game.Do("press menu", "press restart", "look"), "Box", 700, 500));
 			game.Do("cell 9");
 			Assert.Equal('.', game.Cell(9));
 			game.Do("cell 8");

@@ -49,9 +49,11 @@ public class LevelTests
 			game.Do(Level1, "press 3", "cell 7");
 			Assert.Equal(1000, game.Controller.score);
 			Assert.Equal(1, game.Controller.potentialAward);
+			game.Controller.scoreMessagePrefab.GetComponent<ScoreMessageScript>().time = 3;
 			game.Do("cell 8");
 			Assert.Equal(2 + 6 - 1, game.Controller.currentEnergy);
 			Assert.Equal(1010, game.Controller.score);
+			Assert.Contains("Label \"10\"", game.Do("wait 2", "look"));   // the message lasts its set time
 		}
 	}
 
@@ -80,6 +82,14 @@ public class LevelTests
 			Assert.Contains("sound: acid_kill", game.Do("cell 6"));
 			Assert.Equal('a', game.Cell(13));
 		}
+		using (var game = new Game())
+		{
+			// A bomb planted on acid leaves the next piece, on plain ground, unharmed.
+			game.Do(Level1, "press 1");
+			game.Controller.cheat = true;
+			game.Do("wait 0.1", "press cheat", "press Add bomb", "press Close", "cell 13", "wait 2");
+			Assert.DoesNotContain("sound: place_on_acid", game.Do("cell 8"));
+		}
 	}
 
 	[Fact]
@@ -99,14 +109,25 @@ public class LevelTests
 	[Fact]
 	public void BlockedEnemyTurnsSad()
 	{
-		using (var game = new Game(setup: Game.Unlocked))
+		string[] walled = Scenes.Levels["scene_2_2"];
+		// The same walled-in enemy on a field with no border, where cell 0 is free.
+		foreach (string[] rows in new[] { walled, new[] { "........", ".....###", ".B..e#E#", ".....###", "........" } })
 		{
-			game.Controller.premium = true;
-			game.Do(Level1, "press Forest", "press 2");
-			Assert.Contains("sound: enemy_blocked", game.Do("cell 18"));
-			Assert.True(game.Controller.enemyBlocked);
-			Assert.Equal(1, Achievements.wholeEnemyesBlocked);
-			Assert.True(GameObject.FindWithTag("enemy").GetComponent<EnemyBall>().sad);
+			Scenes.Levels["scene_2_2"] = rows;
+			try
+			{
+				using (var game = new Game(setup: Game.Unlocked))
+				{
+					game.Controller.premium = true;
+					game.Do(Level1, "press Forest", "press 2");
+					Assert.Contains("sound: enemy_blocked", game.Do("cell 18"));
+					Assert.True(game.Controller.enemyBlocked);
+					Assert.Equal(1, Achievements.wholeEnemyesBlocked);
+					Assert.True(GameObject.FindWithTag("enemy").GetComponent<EnemyBall>().sad);
+					Assert.Equal(rows[4][0], game.Cell(0));
+				}
+			}
+			finally { Scenes.Levels["scene_2_2"] = walled; }
 		}
 	}
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class RandomLevelTests
@@ -53,6 +54,12 @@ public class RandomLevelTests
 			int[] ergs = Enumerable.Range(0, cells.Length).Where(c => cells[c] == 'e').ToArray();
 			Assert.Equal(game.Controller.randomLevelErgCount, ergs.Length);
 			Assert.All(ergs, e => Assert.Contains(e, reachable));
+		}
+		using (var game = new Game(seed: 104))
+		{
+			// No free cell lies at the distance the last drops need: they are left out, none goes under a wall.
+			game.Do("press Random level");
+			Assert.Equal(GameObject.FindGameObjectsWithTag("erg").Length, string.Concat(game.Field()).Count(c => c == 'e'));
 		}
 	}
 
