@@ -52,13 +52,13 @@ public static class Pathfinder{
 		
 		// Index 1 is the first step away from the seeker. A path of length 1 means the target is
 		// adjacent, and index 0 holds the target itself.
-		int tmp = 0;
+		int step = 0;
 		if(foundedPath.Length > 1)
-			tmp = 1;
+			step = 1;
 		else
-			tmp = 0;
+			step = 0;
 		
-		return NumberToPixel(foundedPath[tmp]);
+		return NumberToPixel(foundedPath[step]);
 	}
 	
 	public static void PaintTargets(){
@@ -82,16 +82,13 @@ public static class Pathfinder{
 				new Vector2(pair.secondObject.transform.position.x, pair.secondObject.transform.position.y));
 		
 		for(int i = 0; i < foundedPath.Length; i++){
-			GameObject test = (GameObject)GameObject.Instantiate(controller.dummyPrefab, NumberToPixel(foundedPath[i]), Quaternion.identity);
+			GameObject.Instantiate(controller.dummyPrefab, NumberToPixel(foundedPath[i]), Quaternion.identity);
 		}
 	}
 	
 	public static void LoadObstracles(){
-		int a = 0;
 		for(int i = 0; i < allSquares.Length; i++){
 			allSquares[i] = CheckSquare(NumberToSquare(i));
-			if(allSquares[i] == -1)
-				a++;
 			}
 	}
 	
@@ -104,25 +101,21 @@ public static class Pathfinder{
 		GameObject[] seekers = GameObject.FindGameObjectsWithTag(seekerType);
 		GameObject first = null;
 		GameObject second = null;
-		int[] path = null;
 		int minLength = 10000;
 		
 		for(int j = 0; j < seekers.Length; j++){
-			GameObject tmp = FindNearestWithObstracles(targetType, 
+			GameObject target = FindNearestWithObstracles(targetType, 
 					new Vector2(seekers[j].transform.position.x, seekers[j].transform.position.y));
 			
-			if(tmp != null){
+			if(target != null){
 				Vector2 from = new Vector2(seekers[j].transform.position.x, seekers[j].transform.position.y);
-				Vector2 to = new Vector2(tmp.transform.position.x, tmp.transform.position.y);
+				Vector2 to = new Vector2(target.transform.position.x, target.transform.position.y);
 				FindPath(from, to);
 				int foundPathLength = foundedPath.Length;
 				if(foundPathLength < minLength){
 					minLength = foundPathLength;
 					first = seekers[j];
-					second = tmp;
-					
-					path = new int[foundedPath.Length];
-					path = foundedPath;
+					second = target;
 				}
 			}
 		}
@@ -141,8 +134,6 @@ public static class Pathfinder{
 		GameObject[] targets = GameObject.FindGameObjectsWithTag(type);
 		for(int i = 0; i < targets.Length; i++){					//foreach target...
 			Vector2 to = new Vector2(targets[i].transform.position.x, targets[i].transform.position.y);
-			FindPath(position, to);
-			
 			foundedPath = FindPath(position, to);
 			if(foundedPath != null){
 				int foundPathLength = foundedPath.Length;
@@ -204,13 +195,9 @@ public static class Pathfinder{
 		if (allSquares[toNum] == -900)
 			return null;
 		
-		int[] foundedWay = null;
-		foundedWay = new int[tWeight];
-		
 		// Example: start weight 1, cell A weight 2, target weight 3 gives tWeight 2 and
 		// foundedPath = [target, A].
 		FillPathArray(tWeight, SquareToNumber(toSquare), SquareToNumber(fromSquare));
-		int pathPointNumber = SquareToNumber(toSquare);
 		
 		return foundedPath;
 	}
@@ -437,8 +424,7 @@ public static class Pathfinder{
 	/// Inverse of NumberToSquare: with 5 columns, (2, 3) gives 3*5 - 5 + 2 - 1 = 11.
 	/// </summary>
 	public static int SquareToNumber(Vector2 positionSquares){
-		int ret = new int();
-		ret = (int)(positionSquares.y * squaresCountHorizontal);
+		int ret = (int)(positionSquares.y * squaresCountHorizontal);
 		ret = ret - squaresCountHorizontal;
 		ret = (int)(ret + positionSquares.x);
 		return ret - 1;
@@ -448,12 +434,10 @@ public static class Pathfinder{
 	/// Up is the next row (+columns); the top row returns -666.
 	/// </summary>
 	public static int SquareUp(int squareNumber){
-		int ret = new int();
-		int newPos = squaresCountVertical - 1;
+		int topRow = squaresCountVertical - 1;
 		
-		if(squareNumber < squaresCountHorizontal * newPos){
-			ret = squareNumber + squaresCountHorizontal;
-			return ret;
+		if(squareNumber < squaresCountHorizontal * topRow){
+			return squareNumber + squaresCountHorizontal;
 		}else
 			return -666;
 	}
@@ -462,11 +446,8 @@ public static class Pathfinder{
 	/// Column 0 has no left neighbour.
 	/// </summary>
 	public static int SquareLeft(int squareNumber){
-		int ret = new int();
-		
 		if(squareNumber % squaresCountHorizontal != 0){
-			ret = squareNumber - 1;
-			return ret;
+			return squareNumber - 1;
 		}else
 			return -666;
 	}
@@ -476,22 +457,16 @@ public static class Pathfinder{
 	/// count.
 	/// </summary>
 	public static int SquareRight(int squareNumber){
-		int ret = new int();
-		
-		int tmp = squareNumber + 1;
-		if(tmp % squaresCountHorizontal != 0){
-			ret = tmp;
-			return ret;
+		int right = squareNumber + 1;
+		if(right % squaresCountHorizontal != 0){
+			return right;
 		}else
 			return -666;
 	}
 	
 	public static int SquareDown(int squareNumber){
-		int ret = new int();
-		
 		if(squareNumber >= squaresCountHorizontal){
-			ret = squareNumber - squaresCountHorizontal;
-			return ret;
+			return squareNumber - squaresCountHorizontal;
 		}else
 			return -666;
 	}
@@ -500,10 +475,7 @@ public static class Pathfinder{
 	/// Must run before any conversion, since every helper reads these statics.
 	/// </summary>
 	public static void RefreshFieldData(){
-		GameObject obj = null;
-		
-		obj = GameObject.Find("GameField");
-		Grid grid = (Grid)obj.GetComponent(typeof(Grid));
+		Grid grid = (Grid)GameObject.Find("GameField").GetComponent(typeof(Grid));
 		
 		squaresCountHorizontal = grid.squareCountHorizontal;
 		squaresCountVertical = grid.squareCountVertical;
