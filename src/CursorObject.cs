@@ -37,8 +37,7 @@ public class CursorObject: FieldObject{
 	public virtual void Awake(){
 		animatorObject=GameObject.FindGameObjectWithTag("cursor animation");
 		animator=animatorObject.GetComponent(typeof(Animator)) as Animator;
-		int z=-4;
-		transform.position=new Vector3(transform.position.x,transform.position.y,z);
+		transform.position=new Vector3(transform.position.x,transform.position.y,-4);
 		GetAccessController();
 		SolutionWriter.Init();
 
@@ -408,8 +407,7 @@ public class CursorObject: FieldObject{
 		if(controller.gotBomb==true){
 			// The position is recorded so a replay plants the bomb again here.
 			SolutionWriter.AddAction(transform.position);
-			GameObject newBomb=null;
-			newBomb=Instantiate(bombPrefab,transform.position,Quaternion.identity)as GameObject;
+			GameObject newBomb=Instantiate(bombPrefab,transform.position,Quaternion.identity)as GameObject;
 			newBomb.transform.parent=gameObject.transform.parent;
 			ExplosionScript myExplosion=(newBomb.GetComponent(typeof(ExplosionScript)) as ExplosionScript);
 			myExplosion.plantedByPlayer=true;
@@ -429,15 +427,13 @@ public class CursorObject: FieldObject{
 	/// </summary>
 	public virtual void Cursorize(){
 		Ray cursorRay=Camera.main.ScreenPointToRay(Input.mousePosition);
-		float x=cursorRay.origin.x;
 		Vector3 pos=transform.position;
-		pos.x=x;
+		pos.x=cursorRay.origin.x;
 		transform.position=pos;
 
-		float y=cursorRay.origin.y;
-		Vector3 pos1=transform.position;
-		pos1.y=y;
-		transform.position=pos1;
+		pos=transform.position;
+		pos.y=cursorRay.origin.y;
+		transform.position=pos;
 		GridAlign();
 	}
 
@@ -489,8 +485,7 @@ public class CursorObject: FieldObject{
 		SolutionWriter.AddAction(transform.position);
 			loseEnergy=true;
 			Achievements.GrowMushroom();
-		GameObject newBall=null;
-		newBall=Instantiate(ballPrefab,transform.position,Quaternion.identity) as GameObject;
+		GameObject newBall=Instantiate(ballPrefab,transform.position,Quaternion.identity) as GameObject;
 
 		newBall.transform.parent=gameObject.transform.parent;
 		PlaySound("mushroom_place",true);
@@ -527,9 +522,8 @@ public class CursorObject: FieldObject{
 	}
 	public override void SetDepth(){
 		
-		float z=Camera.main.transform.position.z+1;
 		Vector3 pos=transform.position;
-		pos.z=z;
+		pos.z=Camera.main.transform.position.z+1;
 		transform.position=pos;
 
 	}

@@ -60,10 +60,7 @@ public class EnemyBall : BallScript
 						{
 							// An energy item already flagged destroyed makes this enemy remove
 							// itself, and the cursor then starts another enemy turn.
-							GameObject cursorNull;
-							cursorNull = null;
-							cursorNull = GameObject.Find("Cursor");
-							CursorObject cursor = cursorNull.GetComponent<CursorObject>();
+							CursorObject cursor = GameObject.Find("Cursor").GetComponent<CursorObject>();
 							Destroy(gameObject);
 							cursor.DoAnotherEnemyTurn();
 						}

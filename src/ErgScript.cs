@@ -34,14 +34,12 @@ public class ErgScript : FieldObject
 
 		// GridAlign has just reset the scale to squareSize, so the multiplier does not compound.
 		// For example, 64 × 0.5 gives 32 every frame.
-		float delta = transform.localScale.x * scaleMultipler.x;
 		Vector3 scale = transform.localScale;
-		scale.x = delta;
+		scale.x = transform.localScale.x * scaleMultipler.x;
 		transform.localScale = scale;
 
-		float cheng = transform.localScale.y * scaleMultipler.y;
 		scale = transform.localScale;
-		scale.y = cheng;
+		scale.y = transform.localScale.y * scaleMultipler.y;
 		transform.localScale = scale;
 	}
 

@@ -19,12 +19,12 @@ public class ExplosionScript : FieldObject
 			GetAccessController();
 
 		Animator animator = gameObject.GetComponent<Animator>();
-		int end1 = Animator.StringToHash("Base Layer.endOfExplosion");
-		int end2 = animator.GetCurrentAnimatorStateInfo(0).nameHash;
+		int endOfExplosion = Animator.StringToHash("Base Layer.endOfExplosion");
+		int currentState = animator.GetCurrentAnimatorStateInfo(0).nameHash;
 
 		// The bomb removes itself when its animation reaches endOfExplosion. OnDestroy then
 		// performs the blast; a bomb removed with its scene or field does not blow up.
-		if (end2 == end1)
+		if (currentState == endOfExplosion)
 		{
 			exploding = true;
 			Destroy(gameObject);
@@ -60,8 +60,8 @@ public class ExplosionScript : FieldObject
 			int i = 0;
 			while (i < cells.Length)
 			{
-				string go = cells[i].transform.gameObject.tag;
-				if (go == "wall")
+				string hitTag = cells[i].transform.gameObject.tag;
+				if (hitTag == "wall")
 				{
 					print("Explode a wall");
 					controller.soundManager.PlaySound("wall_destroy");
@@ -71,7 +71,7 @@ public class ExplosionScript : FieldObject
 						Achievements.TotalWallsExploded();
 					Destroy(cells[i].transform.gameObject);
 				}
-				else if (go == "enemy")
+				else if (hitTag == "enemy")
 				{
 					print("Explode an enemy");
 					controller.soundManager.PlaySound("enemy_destroy");
@@ -79,7 +79,7 @@ public class ExplosionScript : FieldObject
 						Achievements.TotalEnemyesExploded();
 					Destroy(cells[i].transform.gameObject);
 				}
-				else if (go == "ball")
+				else if (hitTag == "ball")
 				{
 					print("Explode a ball");
 					controller.soundManager.PlaySound("player_destroy");

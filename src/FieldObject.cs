@@ -172,10 +172,8 @@ public class FieldObject : MonoBehaviour
 
 		// Bounds are strict, and coordinates arrive truncated to int. A point exactly on an edge
 		// counts as outside.
-		bool is_ = (x > grid.leftOffset && x < (grid.leftOffset + grid.fieldWidth) &&
+		return (x > grid.leftOffset && x < (grid.leftOffset + grid.fieldWidth) &&
 			y > grid.bottomOffset && y < (grid.bottomOffset + grid.fieldHeight));
-
-		return is_;
 	}
 
 	public virtual int GetGridDistance(Vector3 pointA, Vector3 pointB)
@@ -258,9 +256,8 @@ public class FieldObject : MonoBehaviour
 		{
 			// The scale is set uniform at squareSize. For a parented object, x and y are divided
 			// by the grid's scale whatever the parent is, and z is left undivided.
-			int delta = grid.squareSize;
 			scale = transform.localScale;
-			scale.x = delta;
+			scale.x = grid.squareSize;
 			transform.localScale = scale;
 
 			scale = transform.localScale;
@@ -284,17 +281,16 @@ public class FieldObject : MonoBehaviour
 		}
 		else
 		{
-			float deltaScale = 1.0f;
 			scale = transform.localScale;
-			scale.x = deltaScale;
+			scale.x = 1.0f;
 			transform.localScale = scale;
 
 			scale = transform.localScale;
-			scale.y = deltaScale;
+			scale.y = 1.0f;
 			transform.localScale = scale;
 
 			scale = transform.localScale;
-			scale.z = deltaScale;
+			scale.z = 1.0f;
 			transform.localScale = scale;
 		}
 
@@ -306,17 +302,17 @@ public class FieldObject : MonoBehaviour
 		if (accessedGrid == false)
 			GetAccessGrid();
 
-		int gs = grid.squareSize;
-		int go2 = gs / 2;
+		int squareSize = grid.squareSize;
+		int halfSquare = squareSize / 2;
 
 		float valuex = transform.position.x - grid.leftOffset;
 		float valuey = transform.position.y - grid.bottomOffset;
 
 		// C# % keeps the dividend's sign, so the value snaps toward leftOffset. For example,
-		// leftOffset 10, gs 64 and x 150 give 140 - 12 = 128, plus 10 plus 32 = 170, a cell
+		// leftOffset 10, squareSize 64 and x 150 give 140 - 12 = 128, plus 10 plus 32 = 170, a cell
 		// centre.
-		float deltax = valuex % gs;
-		float deltay = valuey % gs;
+		float deltax = valuex % squareSize;
+		float deltay = valuey % squareSize;
 
 		if (deltax != 0)
 			valuex -= deltax;
@@ -327,12 +323,12 @@ public class FieldObject : MonoBehaviour
 		valuey += grid.bottomOffset;
 
 		Vector3 position = transform.position;
-		valuex += go2;
+		valuex += halfSquare;
 		position.x = valuex;
 		transform.position = position;
 
 		position = transform.position;
-		valuey += go2;
+		valuey += halfSquare;
 		position.y = valuey;
 		transform.position = position;
 
@@ -352,18 +348,15 @@ public class FieldObject : MonoBehaviour
 			Vector3 position = transform.position;
 			// z = grid z - 25 - depthLayer + lineDepth. For example, grid z 0, depthLayer 15 and
 			// lineDepth 3 give -37. Objects outside the field keep their z.
-			float delta = grid.gameObject.transform.position.z - 25;
-			position.z = delta;
+			position.z = grid.gameObject.transform.position.z - 25;
 			transform.position = position;
 
 			position = transform.position;
-			float dif = transform.position.z - depthLayer;
-			position.z = dif;
+			position.z = transform.position.z - depthLayer;
 			transform.position = position;
 
 			position = transform.position;
-			float add = transform.position.z + lineDepth;
-			position.z = add;
+			position.z = transform.position.z + lineDepth;
 			transform.position = position;
 		}
 	}
