@@ -41,13 +41,11 @@ public class LevelCreatorScript : FieldObject
 
 	public virtual void Update()
 	{
-		bool condition = true;
-		
 		controller.randomLevel = true;
 		
 		// Generates once, on the first frame both controller and grid have been accessed; created
 		// stops later frames from rebuilding.
-		if (!created && accessedController == condition && accessedGrid == condition)
+		if (!created && accessedController && accessedGrid)
 		{
 			Generate();
 			created = true;
@@ -123,9 +121,7 @@ public class LevelCreatorScript : FieldObject
 	
 	public virtual SavedLevel SaveLevel()
 	{
-		int k = 0;
 		levelData = new int[grid.squareCountHorizontal*grid.squareCountVertical];
-		bool saveDistances = false;
 		for(int i = 0; i < levelData.Length; i++)
 		{
 			// When several objects share a square, the last recognised name wins; unknown names
@@ -146,8 +142,8 @@ public class LevelCreatorScript : FieldObject
 						case "wall":{ levelData[i] = 2; } break;
 						case "wall(Clone)":{ levelData[i] = 2; } break;
 
-						case "enemyBall":{ levelData[i] = 3; saveDistances = true; } break;
-						case "enemyBall(Clone)":{ levelData[i] = 3; saveDistances = true; } break;
+						case "enemyBall":{ levelData[i] = 3; } break;
+						case "enemyBall(Clone)":{ levelData[i] = 3; } break;
 
 						case "erg":{ levelData[i] = 4; } break;
 						case "erg(Clone)":{ levelData[i] = 4; } break;
@@ -175,7 +171,6 @@ public class LevelCreatorScript : FieldObject
 
 						default:{} break;
 					}
-					k++;
 				}
 			}
 			else
@@ -199,8 +194,7 @@ public class LevelCreatorScript : FieldObject
 		int hidePlayroundX = grid.squareCountHorizontal/4;
 		int hidePlayroundY = grid.squareCountVertical/4;
 		
-		int[] playroundIndexes = null;
-		playroundIndexes = new int[grid.squareCountHorizontal*grid.squareCountVertical];
+		int[] playroundIndexes = new int[grid.squareCountHorizontal*grid.squareCountVertical];
 		int playroundIndexCount = 0;
 		for(int i = 0; i < grid.squareCountHorizontal*grid.squareCountVertical; i++)
 		{
@@ -223,8 +217,6 @@ public class LevelCreatorScript : FieldObject
 
     public virtual void CreateErgs()
     {
-		bool condition = true;
-		
 		int bonusChance1 = 15;
 		int bonusChance2 = 15;
 		int doubleErgChance = 30;
@@ -237,7 +229,7 @@ public class LevelCreatorScript : FieldObject
 		// occupied squares become -10, and free squares become -1.
 		for(int i = 0; i<distancesMap.Length; i ++)
 		{
-			if(CheckNumber(i) == condition)
+			if(CheckNumber(i))
 			{
 				if(distancesMap[i] == -100) distancesMap[i] = 0;
 				else distancesMap[i] = -10;
@@ -251,7 +243,7 @@ public class LevelCreatorScript : FieldObject
 			energyLeft += 1;
 		}
 		
-		if(GetChance(bonusChance2) == condition)
+		if(GetChance(bonusChance2))
 		{
 			distanceRestriction = energyLeft + 1;
 		}
@@ -347,7 +339,6 @@ public class LevelCreatorScript : FieldObject
 
     public virtual void CreateMaze()
     {
-		bool condition = true;
 		int fieldSquareCount = grid.squareCountHorizontal*grid.squareCountVertical;
 		
 		// Integer division runs first: 300 squares at 10% gives 300/100*10 = 30 walls, while 250
@@ -358,14 +349,13 @@ public class LevelCreatorScript : FieldObject
         // the total can overshoot by up to 6 walls.
         for(int i = wallsLeftToUse; i > 0; i = wallsLeftToUse)
         {
-			int[] emptyPlaces = null;
-			emptyPlaces = new int[fieldSquareCount];
+			int[] emptyPlaces = new int[fieldSquareCount];
 			int emptyPlacesCount = 0;
 			
 			for(int j = 0; j < fieldSquareCount; j++)
 			{
 				// Candidate centres are squares whose sampled surroundings are free.
-				if(CheckPlace3x3(j) == condition)
+				if(CheckPlace3x3(j))
 				{
 					emptyPlaces[emptyPlacesCount] = j;
 					emptyPlacesCount ++;
@@ -480,8 +470,7 @@ public class LevelCreatorScript : FieldObject
     {
 		RaycastHit[] hits = PermanentData.CheckPosition(Pathfinder.NumberToPixel(number));
 		// Any hit counts, whatever the object, so pickups and players block as walls do.
-		int checkNumber = (hits.Length == 0)?0:1;
-        return (checkNumber != 0);
+        return hits.Length != 0;
     }
 
 	/// <summary>
