@@ -44,13 +44,11 @@ public class CameraAnimations : MonoBehaviour{
 		
 		// With orthographicSize at Screen.height/2 and the camera at the screen centre, one world
 		// unit maps to one pixel.
-		float newCamPosX=Screen.width/2;
 		Vector3 camPosition=Camera.main.transform.position;
-		camPosition.x=newCamPosX;
+		camPosition.x=Screen.width/2;
 		Camera.main.transform.position=camPosition;
-		float newCamPosY=Screen.height/2;
 		camPosition=Camera.main.transform.position;
-		camPosition.y=newCamPosY;
+		camPosition.y=Screen.height/2;
 		Camera.main.transform.position=camPosition;
 	}
 
@@ -68,8 +66,7 @@ public class CameraAnimations : MonoBehaviour{
 			grid.SetCamera();
 			// Orthographic size is half the visible height. A fieldHeight of 600 with offsets of
 			// 50 and 50 gives 350.
-			float newNormalCameraSize=(grid.fieldHeight +grid.topOffset+grid.bottomOffset)/2 ;
-			normalCameraSize=newNormalCameraSize;
+			normalCameraSize=(grid.fieldHeight +grid.topOffset+grid.bottomOffset)/2 ;
 		}
 		// The cast truncates, so 350*1.15 = 402.5 becomes a size of 402.
 		int newCameraSize=(int)(normalCameraSize*sizeMultipler);

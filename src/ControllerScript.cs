@@ -271,8 +271,6 @@ public class ControllerScript : MonoBehaviour
 		companyName = "EllaLia";
 		productName = "MushroomCommander";
 		
-		string separator = ""+Path.DirectorySeparatorChar;
-		
 		appDataPath = Path.Combine(companyName,productName);
 		tutorialsDone = new string[10];
 		soundManager = (SoundManager)gameObject.GetComponent(typeof(SoundManager));
@@ -338,8 +336,7 @@ public class ControllerScript : MonoBehaviour
 		StatisticManager.StartLevel();
 		Camera.main.backgroundColor  = bgColor; 
 		
-		AudioListener audioListener = null;
-		audioListener = (AudioListener)Camera.main.GetComponent(typeof(AudioListener));
+		AudioListener audioListener = (AudioListener)Camera.main.GetComponent(typeof(AudioListener));
 		if (audioListener!=null) Destroy(audioListener);
 		
 		solutionSaved = false;
@@ -422,8 +419,7 @@ public class ControllerScript : MonoBehaviour
 		messageLoaded =false;
 		if (!gamePaused) 
 		{
-			GameObject[] allErgs;
-			allErgs = GameObject.FindGameObjectsWithTag("erg");
+			GameObject[] allErgs = GameObject.FindGameObjectsWithTag("erg");
 			// A level is won when no object tagged erg is left. For fixed levels, scene 0 never
 			// counts as won.
 			if (allErgs.Length == 0) 
@@ -786,7 +782,6 @@ public class ControllerScript : MonoBehaviour
 		Y = (int)cupYPos;
 		
 		int height=15;
-		int speed=5;
 		for(int i=0;i<AchievementController.achievesToShow.Count;i++)
 		{
 			// Each cup bobs up to 15 px. PingPong(i,4)+1 gives icons 0..4 the frequencies 1..5 and
@@ -812,7 +807,6 @@ public class ControllerScript : MonoBehaviour
 	
 	public void DrawBalanceGUI()
 	{
-		int x = Screen.width/2;
 		GUIContent g = new GUIContent(" - "+ergsCollectedOnLevel,goodCommanderGui);
 		GUIContent b = new GUIContent(" - "+ergsCollectedOnLevelEnemy,badCommanderGui);
 
@@ -1427,9 +1421,8 @@ public class ControllerScript : MonoBehaviour
 		ResetLevelParameters();
 		UnPauseGame();
 		
-		GameObject rl = null;
-		rl = GameObject.Find("RandomLevelGenerator");
-		LevelCreatorScript rand = (LevelCreatorScript)rl.GetComponent(typeof(LevelCreatorScript));
+		GameObject generator = GameObject.Find("RandomLevelGenerator");
+		LevelCreatorScript rand = (LevelCreatorScript)generator.GetComponent(typeof(LevelCreatorScript));
 		rand.LoadLevel(savedLevel);
 		
 	}
@@ -1478,18 +1471,18 @@ public class ControllerScript : MonoBehaviour
 	
 	public void CalcRandomLevelProgress()
 	{
-		GameObject rl = GameObject.Find("GameField");
-		Grid main = (Grid)rl.GetComponent(typeof(Grid));
+		GameObject field = GameObject.Find("GameField");
+		Grid fieldGrid = (Grid)field.GetComponent(typeof(Grid));
 		
 		
-		PermanentData.squareCountHorizontal=main.squareCountHorizontal;
-		PermanentData.squareCountVertical=main.squareCountVertical;
+		PermanentData.squareCountHorizontal=fieldGrid.squareCountHorizontal;
+		PermanentData.squareCountVertical=fieldGrid.squareCountVertical;
 		PermanentData.IncreaseFieldSize();
-		main.squareCountHorizontal=PermanentData.squareCountHorizontal;
-		main.squareCountVertical=PermanentData.squareCountVertical;
+		fieldGrid.squareCountHorizontal=PermanentData.squareCountHorizontal;
+		fieldGrid.squareCountVertical=PermanentData.squareCountVertical;
 
-		main.squareCountHorizontal =20;
-		main.squareCountVertical = 20; 
+		fieldGrid.squareCountHorizontal =20;
+		fieldGrid.squareCountVertical = 20; 
 		
 		// randomLevelNumber is incremented before this call, so the enemy appears from the third
 		// random level on.
@@ -1518,10 +1511,9 @@ public class ControllerScript : MonoBehaviour
 	/// </summary>
 	public void DestroyAnotherController()
 	{
-		GameObject[] ControllerObjects;
-		ControllerObjects = GameObject.FindGameObjectsWithTag("GameController");
+		GameObject[] controllerObjects = GameObject.FindGameObjectsWithTag("GameController");
 		
-		if (ControllerObjects.Length >1)
+		if (controllerObjects.Length >1)
 		{
 			if (original==false)
 			{

@@ -208,34 +208,25 @@ public class Grid : MonoBehaviour
     /// </summary>
     public void SetFieldContainer()
     {
-        int container_x = fieldWidth / 2;
-        transform.position = new Vector3(container_x, transform.position.y, transform.position.z);
-        int container_left = (int)this.transform.position.x + leftOffset;
-        transform.position = new Vector3(container_left, transform.position.y, transform.position.z);
+        transform.position = new Vector3(fieldWidth / 2, transform.position.y, transform.position.z);
+        transform.position = new Vector3((int)this.transform.position.x + leftOffset, transform.position.y, transform.position.z);
         
-        int container_y = fieldHeight / 2;
-        transform.position = new Vector3(transform.position.x, container_y, transform.position.z);
-        int container_bottom = (int)this.transform.position.y + bottomOffset;
-        transform.position = new Vector3(transform.position.x, container_bottom, transform.position.z);
+        transform.position = new Vector3(transform.position.x, fieldHeight / 2, transform.position.z);
+        transform.position = new Vector3(transform.position.x, (int)this.transform.position.y + bottomOffset, transform.position.z);
         
-        int container_z = 100;
-        transform.position = new Vector3(transform.position.x, transform.position.y, container_z);
+        transform.position = new Vector3(transform.position.x, transform.position.y, 100);
 
-        int container_width = fieldWidth;
-        transform.localScale = new Vector3(container_width, transform.localScale.y, transform.localScale.z);
+        transform.localScale = new Vector3(fieldWidth, transform.localScale.y, transform.localScale.z);
 
-        int container_height = fieldHeight;
-        transform.localScale = new Vector3(transform.localScale.x, container_height, transform.localScale.z);
+        transform.localScale = new Vector3(transform.localScale.x, fieldHeight, transform.localScale.z);
     }
 
     public void SetCamera()
     {
         // The camera is centred on the screen.
-        int camera_x = Screen.width/2;
-        Camera.main.transform.position = new Vector3(camera_x, Camera.main.transform.position.y, Camera.main.transform.position.z);
+        Camera.main.transform.position = new Vector3(Screen.width/2, Camera.main.transform.position.y, Camera.main.transform.position.z);
 
-        int camera_y = Screen.height/2;
-        Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, camera_y, Camera.main.transform.position.z);
+        Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Screen.height/2, Camera.main.transform.position.z);
 
 
         SetOffsets();
@@ -245,8 +236,8 @@ public class Grid : MonoBehaviour
         // squareSize is the largest square that fits both ways. It is a zero divide if either
         // count is 0.
         int sh, sw;
-        sh = (int)fieldHeight / squareCountVertical;
-        sw = (int)fieldWidth / squareCountHorizontal;
+        sh = fieldHeight / squareCountVertical;
+        sw = fieldWidth / squareCountHorizontal;
         squareSize = (int) Mathf.Min(sh, sw);
 
         // Shrinks the field to whole squares and centres it horizontally. A 1024x768 screen with
@@ -422,7 +413,7 @@ public class Grid : MonoBehaviour
             if (!highlightsMap[p])
             { 
                 highlightsMap[p] = mushroomsMap[p];
-                if (mushroomsMap[p] == true && mushroomsMap[p] == true)
+                if (mushroomsMap[p] == true)
                 {
                     // Row-edge guards: with 8 columns, cell 8 is the left end of row 1, so cell 7
                     // at the end of row 0 is not touched.

@@ -25,7 +25,7 @@ public static class SolutionWriter{
 	public static int[] EndSolution(){
 		int[] ret = new int[solution.Count];
 		for (int i = 0; i < solution.Count; i++) {
-			ret[i] = (int)solution[i];
+			ret[i] = solution[i];
 		}
 		return ret;
 	}

@@ -110,8 +110,7 @@ public class SoundManager : MonoBehaviour {
 			lastPlayedLevelMusicIndex++;
 			if (lastPlayedLevelMusicIndex > levelMusic.Length - 1)
 				lastPlayedLevelMusicIndex = 0;
-			int ind = lastPlayedLevelMusicIndex;
-			PlayMusic(levelMusic[ind]);
+			PlayMusic(levelMusic[lastPlayedLevelMusicIndex]);
 		}
 	}
 	
