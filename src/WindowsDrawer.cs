@@ -146,10 +146,7 @@ public class WindowsDrawer : MonoBehaviour
 		// buttons.
 		transparentPicture = new GUIStyle(controller.pictureInCenter);
 		Color guiColor = transparentPicture.normal.textColor;
-		float a = 0.5f;
-		
-		
-		guiColor.a = a;
+		guiColor.a = 0.5f;
 
 		transparentPicture.normal.textColor = guiColor;
 		
@@ -233,11 +230,9 @@ public class WindowsDrawer : MonoBehaviour
 	{
 		// The flying mushrooms use window id 666 and the dialogs use id 0, so both can be drawn in
 		// the same frame.
-		var isFlyingMashroom = mushroomFly == true;
-		
 		if (controller.loading == false)
 		{
-			if (isFlyingMashroom == true)
+			if (mushroomFly == true)
 			GUI.Window(666,new Rect(0,0,Screen.width,Screen.height),id => FlyingMushrooms(),string.Empty,invisibleWindow);
 			
             // The game stays paused for as long as any window name is set. The empty-name case
@@ -467,8 +462,8 @@ public class WindowsDrawer : MonoBehaviour
 		bigWindowRect = new Rect(20,20,Screen.width-40,Screen.height-40);
 		
 		
-		int height = Screen.height/horRatio;
-		int width = Screen.width/verRatio;
+		int height = Screen.height/verRatio;
+		int width = Screen.width/horRatio;
 		
 		if(Screen.width<900)
 		width = (int)(Screen.width*0.75F);
@@ -584,11 +579,11 @@ public class WindowsDrawer : MonoBehaviour
 	/// </summary>
 	private GUIStyle SetFontStyle()
 	{
-		GUIStyle a = controller.whiteText;
+		GUIStyle style = controller.whiteText;
 		
-		a.fontSize = (int)windowRect.height/16;
+		style.fontSize = (int)windowRect.height/16;
 		
-		return a;
+		return style;
 	}
 	
 	private void RandomLevelFinishedWindow(int windowID)
@@ -682,9 +677,7 @@ public class WindowsDrawer : MonoBehaviour
 	/// </summary>
 	private void ProcessMushroomFly()
 	{
-		var isFlyingMashroom = mushroomFly == true;
-		
-		if (isFlyingMashroom == true)
+		if (mushroomFly == true)
 		{
 			if(currentMushroomFlyTime<mushroomFlyTime)
 			{
@@ -1440,16 +1433,15 @@ public class WindowsDrawer : MonoBehaviour
 		
 		if (windowAlreadyShowed)
 		{
-			int[] windowSize = new int[8];
-			windowSize = BigWindowCalculator(20,3,3);
-			int picWidth = windowSize[0];
-			int picHeight = windowSize[1];
-			int textWidth = windowSize[2];
-			int textHeight = windowSize[3];
-			int descriptionWidth = windowSize[4];
-			int descriptionHeight = windowSize[5];
-			int descriptionWidth1 = windowSize[6];
-			int descriptionHeight1 = windowSize[7];
+			int[] windowSize = BigWindowCalculator(20,3,3);
+			int cellWidth = windowSize[0];
+			int cellHeight = windowSize[1];
+			int picHeight = windowSize[2];
+			int picWidth = windowSize[3];
+			int textWidth = windowSize[4];
+			int textHeight = windowSize[5];
+			int descriptionWidth = windowSize[6];
+			int descriptionHeight = windowSize[7];
 			
 			Sprite okPic = controller.achievedPicture;
 			Sprite failPic = controller.notAchievedPicture;
@@ -1466,31 +1458,31 @@ public class WindowsDrawer : MonoBehaviour
 			{
 				for (int t=0; t < 3; t ++ )
 				{
-					// pictureY is the horizontal offset of the column and pictureX the vertical
+					// pictureX is the horizontal offset of the column and pictureY the vertical
 					// offset of the row. The row is i/3 because i steps by three.
-					int pictureY = picWidth*t;
-					int pictureX = picHeight*i/3;
-					pictureX += bigWindowTopOffset;
+					int pictureX = cellWidth*t;
+					int pictureY = cellHeight*i/3;
+					pictureY += bigWindowTopOffset;
 					
 					// whiteText is shared, so its size is set again before each label: a third of
-					// picHeight for names and a fifth for descriptions.
-					whiteText.fontSize = picHeight/3;
+					// cellHeight for names and a fifth for descriptions.
+					whiteText.fontSize = cellHeight/3;
 					
-					GUI.Label(new Rect(pictureY + textWidth, pictureX+2, descriptionWidth, descriptionHeight-3), Achievements.achievementsData.achievements[i+t].name, whiteText);
+					GUI.Label(new Rect(pictureX + picHeight, pictureY+2, textWidth, textHeight-3), Achievements.achievementsData.achievements[i+t].name, whiteText);
 					
-					whiteText.fontSize = picHeight/5;
-					GUI.Label(new Rect(pictureY + textWidth, pictureX + descriptionHeight+16 , descriptionWidth1-10, descriptionHeight1-20), Achievements.achievementsData.achievements[i+t].description, whiteText);
+					whiteText.fontSize = cellHeight/5;
+					GUI.Label(new Rect(pictureX + picHeight, pictureY + textHeight+16 , descriptionWidth-10, descriptionHeight-20), Achievements.achievementsData.achievements[i+t].description, whiteText);
 					
 					
 					if (Achievements.achievementsData.achievements[i+t].achieved == true )
 						GUI.DrawTextureWithTexCoords(
-						             new Rect(pictureY,pictureX+2 ,textWidth,picHeight-4), 
+						             new Rect(pictureX,pictureY+2 ,picHeight,cellHeight-4), 
 						             okPic.texture, 
 									new Rect(okPic.textureRect.x/okPic.texture.width,okPic.textureRect.y/okPic.texture.height,okPic.textureRect.width/okPic.texture.width,okPic.textureRect.height/okPic.texture.height),
 						               true); 
 					else
 						GUI.DrawTextureWithTexCoords(
-						             new Rect(pictureY,pictureX +2 ,textWidth,picHeight-4), 
+						             new Rect(pictureX,pictureY +2 ,picHeight,cellHeight-4), 
 						             failPic.texture, 
 									new Rect(failPic.textureRect.x/failPic.texture.width,failPic.textureRect.y/failPic.texture.height,failPic.textureRect.width/failPic.texture.width,failPic.textureRect.height/failPic.texture.height),
 						               true); 
@@ -1555,7 +1547,6 @@ public class WindowsDrawer : MonoBehaviour
         Texture buttonPicture = controller.groupPics[buttonNumber];
 
         bool pressed = false;
-        string textInButton = controller.LoadMessage(groupNames[buttonNumber]);
         GUIContent guiButton = new GUIContent();
         guiButton.text = "  " + controller.LoadMessage(groupNames[buttonNumber]);
         guiButton.image = buttonPicture;
@@ -1614,8 +1605,7 @@ public class WindowsDrawer : MonoBehaviour
 			{
 				transparentPicture = new GUIStyle(controller.pictureInCenter);
 				Color guiColor = transparentPicture.normal.textColor;
-				float a = 0.5f;
-				guiColor.a = a;
+				guiColor.a = 0.5f;
 				
 		
 				transparentPicture.normal.textColor = guiColor;
@@ -1727,13 +1717,9 @@ public class WindowsDrawer : MonoBehaviour
 		
 		
 		
-		int levelTotalNumbers = (currentLevel+1);
-		
-		
-		int totalItems = levelsInBlock + currentLevel;
 		int totalRows = controller.levelsData.levelBlocks[toolbarInt].levels.Count * levelsInRow;
 		
-		levelTotalNumbers = 0;
+		int levelTotalNumbers = 0;
 		
 		// t advances by levelsInRow, so rectY below is cellHeight times the row index. The loop
 		// ends through the return once the block's levels are all drawn.
