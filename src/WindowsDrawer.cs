@@ -1270,12 +1270,12 @@ public class WindowsDrawer : MonoBehaviour
 
 			
 			// sound volume
-			var a = GUI.HorizontalSlider(new Rect(
+			var sliderSoundVolume = GUI.HorizontalSlider(new Rect(
 			GetButtonRect(5,2,10,2).x,
 			GetButtonRect(5,5,10,2).y,
 			GetButtonRect(5,1,10,2).width*3,
 			GetButtonRect(5,5,10,2).height), controller.soundManager.GetSoundVolume(), 0.0F, 1.0F, controller.dropsSkin.horizontalSlider,controller.dropsSkin.horizontalSliderThumb);
-			if (a != controller.soundManager.GetSoundVolume())
+			if (sliderSoundVolume != controller.soundManager.GetSoundVolume())
 			{
 				soundVolumeChanged = true;
 			}
@@ -1288,7 +1288,7 @@ public class WindowsDrawer : MonoBehaviour
             // The slider value is written back on every GUI call. soundVolumeChanged makes the
             // "ok" sample play once, when the mouse is released after a drag, as a preview of the
             // new volume.
-            controller.soundManager.SetSoundVolume(a);
+            controller.soundManager.SetSoundVolume(sliderSoundVolume);
 
 			if (GUI.Button(GetButtonRect(5,1,5,1), controller.LoadMessage("sound_off") , controller.dropsButton))
 			controller.soundManager.SetSoundVolume(0);
@@ -1313,7 +1313,7 @@ public class WindowsDrawer : MonoBehaviour
 			controller.soundManager.SetMusicVolume(0);
 			
 			Rect toggleRect;
-			bool a1;
+			bool fullScreen;
 			// The fullscreen toggle exists only on desktop, web and NaCl platforms.
 			if (Application.platform == RuntimePlatform.WindowsPlayer ||
 				Application.platform == RuntimePlatform.WindowsEditor ||
@@ -1324,12 +1324,12 @@ public class WindowsDrawer : MonoBehaviour
 				Application.platform == RuntimePlatform.NaCl)
 			{
 				toggleRect = GetButtonRect(1,1,5,4);
-				a1 = GUI.Toggle(toggleRect, Screen.fullScreen, controller.LoadMessage("full_screen"), controller.dropsSkin.toggle);
-				if (a1 != Screen.fullScreen)
+				fullScreen = GUI.Toggle(toggleRect, Screen.fullScreen, controller.LoadMessage("full_screen"), controller.dropsSkin.toggle);
+				if (fullScreen != Screen.fullScreen)
 				{
 					// The camera setup is rerun and the grid's cameraSetted flag is cleared so the
 					// field is fitted to the new screen mode. The main menu has no grid.
-					Screen.fullScreen = a1;
+					Screen.fullScreen = fullScreen;
 					
 					
 		       		if (Application.loadedLevelName != "MainMenu")
@@ -1507,11 +1507,11 @@ public class WindowsDrawer : MonoBehaviour
 	/// </summary>
 	private bool DrawCustomButton(Rect rect, ButtonTexture image)
     {
-		var z = 2;
+		var inset = 2;
 		var state = CheckRectPressed(rect);
 		
 		if (state == 0)
-		GUI.DrawTexture(new Rect(rect.x+z,rect.y+z,rect.width-z-z,rect.height-z-z), image.normal, ScaleMode.ScaleToFit, true);
+		GUI.DrawTexture(new Rect(rect.x+inset,rect.y+inset,rect.width-inset-inset,rect.height-inset-inset), image.normal, ScaleMode.ScaleToFit, true);
 		else if(state == 1)
 		GUI.DrawTexture(rect, image.hover, ScaleMode.ScaleToFit, true);
 		else if (state == 2)
@@ -1701,9 +1701,7 @@ public class WindowsDrawer : MonoBehaviour
 		
 		float descriptionWidth = picHeight/4;
 		float descriptionHeight = descriptionWidth;
-		float textWidth = cellWidth - descriptionWidth;
 		
-		float starSize = descriptionWidth/3;
 		
 		//gui создание кэша для текстур
 		Texture lockPic = controller.lockPicture;
